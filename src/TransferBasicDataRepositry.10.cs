@@ -172,7 +172,7 @@ namespace BLL.TransferData
         /// </summary>
         public void X_SalaryTransfer(int year, int month, int day, DateTime workdate)
         {
-            int strtday = GetStratDay();
+            int strtday = GetDestinationStratDay();
             DateTime dateStart = workdate;
 
             int newMonth = month;
@@ -341,7 +341,7 @@ namespace BLL.TransferData
         /// </summary>
         public void X_EmployeeTransfer(int year, int month, int day, DateTime workdate)
         {
-            int strtday = GetStratDay();
+            int strtday = GetDestinationStratDay();
             DateTime dateStart = workdate;
 
             int newMonth = month;

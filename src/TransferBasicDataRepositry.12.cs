@@ -3,7 +3,6 @@ using DAL.DestinationTransfer;
 using DAL.TransferData;
 using Models.Admin;
 using RazorEngine;
-using RazorEngine.Templating;
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -476,7 +475,7 @@ namespace BLL.TransferData
             try
             {
                 // Port 587 with EnableSsl upgrades the connection through STARTTLS.
-                using (SmtpClient client = new SmtpClient("smtp.sendgrid.net", 587))
+                using (SmtpClient client = new SmtpClient(ConfigurationManager.AppSettings["SupportMailHost"] ?? "smtp.sendgrid.net", Convert.ToInt32(ConfigurationManager.AppSettings["SupportMailPort"] ?? "587")))
                 using (MailMessage message = new MailMessage())
                 {
                     message.From = new MailAddress("errors@hrsync.example", "errors@hrsync.example");
@@ -523,7 +522,7 @@ namespace BLL.TransferData
                 var config = GetPaySlipMailConfig();
                 // SecurityProtocol is process-wide, so this setting applies to every later
                 // connection the process makes, not just this mail.
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
                 // The port is stored as text; an empty or non-numeric value throws, and the method
                 // returns false.
                 using (SmtpClient client = new SmtpClient(config.HostName, Convert.ToInt32(config.Port)))

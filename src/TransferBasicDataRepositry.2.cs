@@ -1,9 +1,6 @@
 using BLL.TransferData.Basic_Data;
-using BLL.TransferData.Business_Logic;
-using BLL.TransferData.Transfer_Model;
 using DAL.DestinationTransfer;
 using RazorEngine;
-using RazorEngine.Templating;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
@@ -11,14 +8,8 @@ using System.Linq;
 using Dapper;
 using System.Transactions;
 using System.Data;
-using RestSharp;
-using DAL.TransferData.SourceData;
 
-using Attendance = DAL.DestinationTransfer.Attendance;
-using Group = BLL.TransferData.Transfer_Model.Group;
 using Location = DAL.DestinationTransfer.Location;
-using Permission = BLL.TransferData.Transfer_Model.Permission;
-using User = BLL.TransferData.Transfer_Model.User;
 using Insurer = DAL.DestinationTransfer.Insurer;
 using GeneralType = BLL.TransferData.Basic_Data.GeneralType;
 using Currency = DAL.DestinationTransfer.Currency;

@@ -1,7 +1,6 @@
 using Dapper;
 using DAL.DestinationTransfer;
 using DAL.TransferData;
-using Effortless.Net.Encryption;
 using Models.Admin;
 using System;
 using System.Collections.Generic;

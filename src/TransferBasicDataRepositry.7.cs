@@ -1,5 +1,3 @@
-using BLL.Admin;
-using DAL.Admin;
 using DAL.DestinationTransfer;
 using DAL.TransferData;
 using Dapper;

@@ -1,4 +1,3 @@
-using BLL.TransferData.WTS;
 using BLL.TransferData.WorkFlow;
 using Dapper;
 using Models.Admin;
@@ -9,8 +8,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Transactions;
-using BLL.TransferData.WTS_VMS;
-using BLL.TransferData.WorkFlow.ELearning;
 namespace BLL.TransferData
 {
     public partial class TransferBasicDataRepositry : BaseRepository

@@ -1,5 +1,3 @@
-using BLL.TransferData.DataSource;
-using BLL.TransferData.StaticSource;
 using BLL.TransferData.WorkFlow;
 using Dapper;
 using DAL.DestinationTransfer;
@@ -52,7 +50,7 @@ namespace BLL.TransferData
                                 // next month. With a start day of 25, day 26 of March gives Period
                                 // 4 and day 24 gives Period 3. Day 26 of December gives Period 1
                                 // of the next year, because AddMonths rolls PYear over.
-                                int stratDay = GetStratDay();
+                                int stratDay = GetDestinationStratDay();
                                 var effectDate = getMonthlyEffectsRequest.RequestDate;
                                 if (getMonthlyEffectsRequest.Period == 0)
                                 {
@@ -207,13 +205,13 @@ namespace BLL.TransferData
                 // there is none, the current time is used. All dates are loaded and then maximised
                 // in memory.
                 var date = _destinationEntities.WF_VacationRequest.Select(s => s.HRApprovalDate).ToList().Max() ?? DateTime.Now;
-                List<VacationRequest> vacationRequests;
+                List<SourceVacationRequest> vacationRequests;
                 using (IDbConnection dbsource = new SqlConnection(SourceConnection))
                 {
                     // The query uses only the date part of the watermark, so every approval from
                     // that whole day is read again. A watermark at 14:30 reads from midnight of
                     // that day. Re-applying them rewrites the same values.
-                    vacationRequests = dbsource.Query<VacationRequest>("SELECT Serial, Approved2, Approved2Date, Approved2Comment,Approved2DateHijri,FromDate,ToDate,EmployeeCode,VacationCode,MainType,UnitNumber FROM dbo.VacationRequest  where  Approved2!=0 and Approved2Date is not null and  Approved2Date>=@ApprovedDate and CalcelLink is null ", new { ApprovedDate = date.Date }).ToList();
+                    vacationRequests = dbsource.Query<SourceVacationRequest>("SELECT Serial, Approved2, Approved2Date, Approved2Comment,Approved2DateHijri,FromDate,ToDate,EmployeeCode,VacationCode,MainType,UnitNumber FROM dbo.VacationRequest  where  Approved2!=0 and Approved2Date is not null and  Approved2Date>=@ApprovedDate and CalcelLink is null ", new { ApprovedDate = date.Date }).ToList();
                 }
                 // Value throws on a null column. The outer catch then logs it and abandons the
                 // whole batch, not just the one record.

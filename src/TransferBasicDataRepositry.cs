@@ -10,16 +10,6 @@ using System.DirectoryServices;
 using System.Data;
 using System.DirectoryServices.AccountManagement;
 using DAL.TransferData;
-using Attendance = BLL.TransferData.Basic_Data.Attendance;
-using Board = BLL.TransferData.Basic_Data.Board;
-using BusBank = BLL.TransferData.Basic_Data.BusBank;
-using BusinessLine = BLL.TransferData.Basic_Data.BusinessLine;
-using CalculateType = BLL.TransferData.Basic_Data.CalculateType;
-using Compatibility = BLL.TransferData.Basic_Data.Compatibility;
-using Specialization = BLL.TransferData.Basic_Data.Specialization;
-using Story = BLL.TransferData.Basic_Data.Story;
-using BLL.TransferData.DTO;
-using DAL.Approval;
 
 namespace BLL.TransferData
 {

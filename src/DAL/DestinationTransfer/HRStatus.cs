@@ -1,0 +1,18 @@
+using System;
+
+namespace DAL.DestinationTransfer
+{
+    public class HRStatus
+    {
+        public int HRStatusCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
+        public int? PayStatusCode { get; set; }
+        public bool? OutOfAttendanceMachine { get; set; }
+        public bool? OutOfCount { get; set; }
+        public bool? OutOfAttendanceSystem { get; set; }
+        public bool? TerminatedProcedure { get; set; }
+        public int? StatusProcedureCode { get; set; }
+        public bool? HRActive { get; set; }
+    }
+}

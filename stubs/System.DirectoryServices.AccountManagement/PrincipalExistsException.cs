@@ -1,0 +1,13 @@
+// Stand-in for the Windows directory service (System.DirectoryServices.AccountManagement): accounts
+// are kept in one plain text file per domain.
+
+namespace System.DirectoryServices.AccountManagement
+{
+    public class PrincipalExistsException : Exception
+    {
+        public PrincipalExistsException(string message)
+            : base(message)
+        {
+        }
+    }
+}
