@@ -108,12 +108,13 @@ namespace BLL.TransferData
                         {
                             var values = new DynamicParameters(row);
                             var count = db.Query("SELECT " + keyColumns[0] + " from dbo." + tableName + " where " + where, values).Count();
-                            if (count > 0)
+                            // A row whose columns are all key columns has nothing to update.
+                            if (count > 0 && row.Keys.Except(keyColumns).Any())
                             {
                                 var columns = row.Keys.Except(keyColumns).Select(column => "[" + column + "]=@" + column);
                                 db.Execute("Update dbo." + tableName + " set " + string.Join(",", columns) + " where " + where, values);
                             }
-                            else
+                            else if (count == 0)
                             {
                                 db.Execute("INSERT INTO dbo." + tableName + " (" + string.Join(",", row.Keys.Select(column => "[" + column + "]")) + ") VALUES(" + string.Join(",", row.Keys.Select(column => "@" + column)) + ")", values);
                             }

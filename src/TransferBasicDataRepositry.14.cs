@@ -29,7 +29,7 @@ namespace BLL.TransferData
                             if (!int.TryParse(account.EmployeeId, out var employeeCode))
                                 continue;
                             var emp = db.Query("SELECT e.EmployeeCode,e.Name,e.Mobile,l.Name as Location,p.Name as Position,d.Name as Department,v.Name as Division,m.Name as Manager from dbo.Employees e" +
-                                " left join dbo.Locations l on l.LocationCode=e.LocationCode left join dbo.Positions p on p.PositionCode=e.PositionCode" +
+                                " left join dbo.Location l on l.LocationCode=e.LocationCode left join dbo.Positions p on p.PositionCode=e.PositionCode" +
                                 " left join dbo.Departments d on d.DepartmentCode=e.DepartmentCode left join dbo.Divisions v on v.DivisionCode=e.DivisionCode" +
                                 " left join dbo.Employees m on m.EmployeeCode=d.ManagerCode where e.EmployeeCode=@employeeCode", new { employeeCode }).FirstOrDefault();
                             if (emp == null)

@@ -61,7 +61,7 @@ namespace TransferData.Tests
         public List<dynamic> FromSource(string sql, object param = null) => Query(Source, sql, param);
 
         /// <summary>
-        /// The lines written to today's error file since the test began.
+        /// Today's error file, beside the test assembly.
         /// </summary>
         public static string ErrorFile => AppDomain.CurrentDomain.BaseDirectory + @"\Error\Error" + DateTime.Now.ToString("yyyy-MM-dd") + ".txt";
 
