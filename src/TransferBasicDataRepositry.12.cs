@@ -167,12 +167,12 @@ namespace BLL.TransferData
 
                     // Left joins give one row per matching approved permission, so a date can
                     // repeat. Rows without a permission have null permission names. Year and month
-                    // only choose the table; rows are filtered by MDT against getDate.Date.
+                    // only choose the table; all of the employee's rows in it are read.
                     lstAttendance = conn.Query<TimeAttendance>(
                         @"SELECT Date,AcTimeIn,AcTimeOut,ComeLateMinutes,OutEarlyMinutes ,TimeIn2,TimeOut2,VacationType.Arabic_Name,VacationType.Name,DateHijri,TimePermissionsTypes.Arabic_Name PermNameAr,TimePermissionsTypes.Name PermNameEn,TotalMinutes  FROM dbo." + tablename + " as time left join VacationType  on time.VacationCode=VacationType.VacationCode " +
                         " left join WF_PermissionRequest on WF_PermissionRequest.PermissionsDate=time.Date and WF_PermissionRequest.EmployeeId=time.EmployeeCode  " +
-                        " and WF_PermissionRequest.HRApproval=1 left join TimePermissionsTypes on TimePermissionsTypes.TimePermissionsSystemTypeCode= WF_PermissionRequest.TimePermissionCode where time.EmployeeCode=@code and MDT>=@mdt "
-                        , new { code = employeeCode, mdt = getDate.Date }
+                        " and WF_PermissionRequest.HRApproval=1 left join TimePermissionsTypes on TimePermissionsTypes.TimePermissionsSystemTypeCode= WF_PermissionRequest.TimePermissionCode where time.EmployeeCode=@code "
+                        , new { code = employeeCode }
                     ).ToList();
                 }
             }

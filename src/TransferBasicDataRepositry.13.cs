@@ -73,13 +73,40 @@ namespace BLL.TransferData
         /// </summary>
         private void ResultNetTransfer(DateTime salaryDate)
         {
+            CheckResultTablefound("ResultNet" + salaryDate.Year, "[Net] [float] NULL", "[EmployeeCode], [PYear], [Period]");
             TransferTable("ResultNet" + salaryDate.Year, "EmployeeCode,PYear,Period", "PYear=@year and Period=@period", new { year = salaryDate.Year, period = salaryDate.Month });
         }
         private void ResultsTransfer(DateTime salaryDate)
         {
+            CheckResultTablefound("Results" + salaryDate.Year, "[BandCode] [int] NOT NULL, [Amount] [float] NULL", "[EmployeeCode], [PYear], [Period], [BandCode]");
             TransferTable("Results" + salaryDate.Year, "EmployeeCode,PYear,Period,BandCode", "PYear=@year and Period=@period", new { year = salaryDate.Year, period = salaryDate.Month });
         }
         private void ResultNetExtensionTransfer() { TransferTable("ResultNetExtension", "EmployeeCode,PYear,Period"); }
+
+        /// <summary>
+        /// Creates the year's pay result table in the destination when it is missing: EmployeeCode,
+        /// PYear and Period, then the given columns, keyed as its transfer matches rows. Any other
+        /// failure is left to the transfer, which logs it.
+        /// </summary>
+        private void CheckResultTablefound(string tableName, string columns, string keys)
+        {
+            try
+            {
+                using (IDbConnection dbModelCon = new SqlConnection(DestinationConnection))
+                    dbModelCon.Query<int>($@"SELECT  EmployeeCode  from {tableName} where 1=0");
+            }
+            catch (SqlException SQLEx) when (SQLEx.Message.Contains("Invalid object name") || SQLEx.Number == 208)
+            {
+                using (IDbConnection dbModelCon = new SqlConnection(DestinationConnection))
+                    dbModelCon.Execute($@" create table {tableName}(
+	[EmployeeCode] [int] NOT NULL,
+	[PYear] [int] NOT NULL,
+	[Period] [int] NOT NULL,
+	{columns},
+	PRIMARY KEY ({keys})
+) ON [PRIMARY]");
+            }
+        }
 
         /// <summary>
         /// Copies the source rows of a table that pass the filter (by default those changed since

@@ -386,7 +386,7 @@ namespace BLL.TransferData
                     {
                         try
                         {
-                            int count = db.Query<int>(
+                            int count = db.Query<string>(
                                  @"SELECT PositionCode from dbo.Positions where PositionCode=@Code",
                                  param: new { Code = item.PositionCode }
                                  , buffered: true).Count();

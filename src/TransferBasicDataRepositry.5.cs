@@ -79,10 +79,10 @@ namespace BLL.TransferData
                         {
                             var q = "SELECT LocationCode from dbo.Employees where EmployeeCode=@Code ";
                             // This is read before the update so the later location comparison sees
-                            // the destination's previous value. FirstOrDefault gives 0 when the
-                            // employee is not in the destination yet, and 0 is treated as having
-                            // no previous location.
-                            oldLocation = db.Query<int>(q, new { Code = item.EmployeeCode }).FirstOrDefault();
+                            // the destination's previous value. It is 0 when the employee is not
+                            // in the destination yet or has no location there, and 0 is treated as
+                            // having no previous location.
+                            oldLocation = db.Query<int?>(q, new { Code = item.EmployeeCode }).FirstOrDefault() ?? 0;
                             // These are the users with FullOption on the employee's current source
                             // section. They are linked to the employee on insert or after a
                             // section change.

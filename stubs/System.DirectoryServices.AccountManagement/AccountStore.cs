@@ -32,19 +32,23 @@ namespace System.DirectoryServices.AccountManagement
 
         /// <summary>
         /// Adds the account, or replaces it when it has been saved before. Refuses a second account
-        /// with the same sAMAccountName (compared without case, as the directory does).
+        /// with the same sAMAccountName or the same name (cn), compared without case as the
+        /// directory does.
         /// </summary>
         internal static void Save(string path, Dictionary<string, string> account)
         {
             List<Dictionary<string, string>> accounts = Load(path);
             string id = account.GetValueOrDefault("objectGUID");
             int index = id == null ? -1 : accounts.FindIndex(a => a.GetValueOrDefault("objectGUID") == id);
-            string name = account.GetValueOrDefault("sAMAccountName");
-            for (int i = 0; i < accounts.Count; i++)
+            foreach (string attribute in new[] { "sAMAccountName", "cn" })
             {
-                if (i != index && string.Equals(accounts[i].GetValueOrDefault("sAMAccountName"), name, StringComparison.OrdinalIgnoreCase))
+                string name = account.GetValueOrDefault(attribute);
+                for (int i = 0; i < accounts.Count; i++)
                 {
-                    throw new PrincipalExistsException("The object already exists: " + name);
+                    if (i != index && name != null && string.Equals(accounts[i].GetValueOrDefault(attribute), name, StringComparison.OrdinalIgnoreCase))
+                    {
+                        throw new PrincipalExistsException("The object already exists: " + name);
+                    }
                 }
             }
             if (index < 0)

@@ -1,6 +1,7 @@
 // Stand-in for the Windows directory service (System.DirectoryServices.AccountManagement): accounts
 // are kept in one plain text file per domain.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace System.DirectoryServices.AccountManagement
 {
@@ -24,7 +25,15 @@ namespace System.DirectoryServices.AccountManagement
         public string DisplayName { get { return Get("displayName"); } set { Set("displayName", value); } }
 
         /// <summary>
-        /// Stores a new account (PrincipalExistsException when its SamAccountName is taken) or the
+        /// CN=&lt;name&gt;,CN=Users,DC=&lt;each part of the domain&gt;: every account is in the Users container.
+        /// </summary>
+        public string DistinguishedName
+        {
+            get { return "CN=" + Get("cn") + ",CN=Users," + string.Join(",", Context.Name.Split('.').Select(part => "DC=" + part)); }
+        }
+
+        /// <summary>
+        /// Stores a new account (PrincipalExistsException when its SamAccountName or Name is taken) or the
         /// changes of one that was saved or found before.
         /// </summary>
         public void Save()

@@ -18,8 +18,11 @@ namespace System.DirectoryServices.AccountManagement
             {
                 folder = Directory.GetCurrentDirectory();
             }
-            StorePath = Path.Combine(folder, (name ?? Environment.MachineName) + ".directory.txt");
+            Name = name ?? Environment.MachineName;
+            StorePath = Path.Combine(folder, Name + ".directory.txt");
         }
+
+        internal string Name { get; }
 
         internal string StorePath { get; }
 

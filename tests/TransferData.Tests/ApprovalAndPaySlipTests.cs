@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -46,17 +45,6 @@ namespace TransferData.Tests
         {
             var row = dbs.FromDestination("select HRApproval, HRApprovalDate, HRApprovalComment, DepartmentApproval from WF_PermissionRequest where PermissionRequestId=@id", new { id }).Single();
             return row.HRApproval + "/" + row.DepartmentApproval + "/" + row.HRApprovalComment + "/" + row.HRApprovalDate?.ToString("yyyy-MM-dd HH:mm");
-        }
-
-        private static long ErrorFileLength => File.Exists(TestDatabases.ErrorFile) ? new FileInfo(TestDatabases.ErrorFile).Length : 0;
-
-        private static string ErrorsSince(long length)
-        {
-            using (var reader = new StreamReader(TestDatabases.ErrorFile))
-            {
-                reader.BaseStream.Seek(length, SeekOrigin.Begin);
-                return reader.ReadToEnd();
-            }
         }
 
         [Fact]
@@ -123,22 +111,22 @@ namespace TransferData.Tests
                 PayrollPermission(dbs, 900, 7, 1, DateTime.Today, "ok");
                 PayrollVacation(dbs, 500, 7, 1, DateTime.Today);
                 dbs.InSource("update VacationRequest set FromDate=null");
-                var length = ErrorFileLength;
+                var length = TestDatabases.ErrorLength();
 
                 dbs.Repository.RequstApproval();
 
-                Assert.Contains("In RequestVacationApproval", ErrorsSince(length));
+                Assert.Contains("In RequestVacationApproval", TestDatabases.ErrorsSince(length));
                 Assert.StartsWith("1/1/ok/", PermissionApproval(dbs, 1));
             }
         }
 
-        private static void CreateYearTables(TestDatabases dbs, int year)
+        /// <summary>
+        /// The payroll's own tables of the year; the destination gets its tables from PaySlip.
+        /// </summary>
+        private static void CreateSourceYearTables(TestDatabases dbs, int year)
         {
-            foreach (Action<string> run in new Action<string>[] { sql => dbs.InSource(sql), sql => dbs.InDestination(sql) })
-            {
-                run("CREATE TABLE [dbo].[ResultNet" + year + "]([EmployeeCode] [int] NOT NULL, [PYear] [int] NOT NULL, [Period] [int] NOT NULL, [Net] [float] NULL, PRIMARY KEY ([EmployeeCode], [PYear], [Period]))");
-                run("CREATE TABLE [dbo].[Results" + year + "]([EmployeeCode] [int] NOT NULL, [PYear] [int] NOT NULL, [Period] [int] NOT NULL, [BandCode] [int] NOT NULL, [Amount] [float] NULL, PRIMARY KEY ([EmployeeCode], [PYear], [Period], [BandCode]))");
-            }
+            dbs.InSource("CREATE TABLE [dbo].[ResultNet" + year + "]([EmployeeCode] [int] NOT NULL, [PYear] [int] NOT NULL, [Period] [int] NOT NULL, [Net] [float] NULL, PRIMARY KEY ([EmployeeCode], [PYear], [Period]))");
+            dbs.InSource("CREATE TABLE [dbo].[Results" + year + "]([EmployeeCode] [int] NOT NULL, [PYear] [int] NOT NULL, [Period] [int] NOT NULL, [BandCode] [int] NOT NULL, [Amount] [float] NULL, PRIMARY KEY ([EmployeeCode], [PYear], [Period], [BandCode]))");
         }
 
         private static void Extension(TestDatabases dbs, int employee, double net3, DateTime mdt)
@@ -151,17 +139,19 @@ namespace TransferData.Tests
         {
             using (var dbs = new TestDatabases())
             {
-                CreateYearTables(dbs, 2024);
+                CreateSourceYearTables(dbs, 2024);
                 dbs.InSource("insert into ResultNet2024(EmployeeCode,PYear,Period,Net) values(7,2024,3,1000.5),(7,2024,2,900)");
                 dbs.InSource("insert into Results2024(EmployeeCode,PYear,Period,BandCode,Amount) values(7,2024,3,1,800),(7,2024,3,2,200.5),(7,2024,2,1,700)");
                 Extension(dbs, 7, 1100, DateTime.Now);
                 Extension(dbs, 8, 5, new DateTime(2020, 1, 1));
+                var length = TestDatabases.ErrorLength();
 
                 dbs.Repository.PaySlip(new DateTime(2024, 3, 25));
                 dbs.InSource("update ResultNet2024 set Net=1200 where Period=3");
                 dbs.InSource("update Results2024 set Amount=850 where Period=3 and BandCode=1");
                 dbs.Repository.PaySlip(new DateTime(2024, 3, 25));
 
+                Assert.Equal("", TestDatabases.ErrorsSince(length));
                 Assert.Equal(new[] { "7/3/1200" }, dbs.FromDestination("select * from ResultNet2024").Select(r => r.EmployeeCode + "/" + r.Period + "/" + r.Net));
                 Assert.Equal(new[] { "1/850", "2/200.5" }, dbs.FromDestination("select * from Results2024 order by BandCode").Select(r => r.BandCode + "/" + r.Amount));
                 Assert.Equal(new[] { 7 }, dbs.FromDestination("select EmployeeCode from ResultNetExtension").Select(r => (int)r.EmployeeCode));
@@ -177,11 +167,11 @@ namespace TransferData.Tests
             using (var dbs = new TestDatabases())
             {
                 Extension(dbs, 7, 1100, DateTime.Now);
-                var length = ErrorFileLength;
+                var length = TestDatabases.ErrorLength();
 
                 dbs.Repository.PaySlip(new DateTime(2023, 3, 25));
 
-                var errors = ErrorsSince(length);
+                var errors = TestDatabases.ErrorsSince(length);
                 Assert.Contains("In ResultNetTransfer", errors);
                 Assert.Contains("In ResultsTransfer", errors);
                 Assert.Single(dbs.FromDestination("select * from ResultNetExtension"));

@@ -43,6 +43,23 @@ namespace TransferData.Tests
         }
 
         [Fact]
+        public void BasiData_PositionWithATextCode_IsUpdatedOnTheSecondRun()
+        {
+            using (var dbs = new TestDatabases())
+            {
+                dbs.InSource("insert into Positions(PositionCode,Name,MDT) values('MGR','Manager',@Today)", new { Today });
+                var length = TestDatabases.ErrorLength();
+
+                dbs.Repository.BasiData();
+                dbs.InSource("update Positions set Name='General manager'");
+                dbs.Repository.BasiData();
+
+                Assert.Equal("", TestDatabases.ErrorsSince(length));
+                Assert.Equal(new[] { "MGR:General manager" }, dbs.FromDestination("select PositionCode, Name from Positions").Select(r => r.PositionCode + ":" + r.Name));
+            }
+        }
+
+        [Fact]
         public void BasiData_WithTriggers_CopiesOnlyCostCentersAndVacationTypes()
         {
             using (var dbs = new TestDatabases(new Dictionary<string, string> { ["WorkedByTrigger"] = "true" }))

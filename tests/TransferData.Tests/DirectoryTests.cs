@@ -10,10 +10,11 @@ namespace TransferData.Tests
 {
     public class DirectoryTests
     {
+        private static PrincipalContext Context() => new PrincipalContext(ContextType.Domain, "corp.example", null, null);
+
         private static List<UserPrincipal> Accounts()
         {
-            var context = new PrincipalContext(ContextType.Domain, "corp.example", null, null);
-            using (var searcher = new PrincipalSearcher(new UserPrincipal(context)))
+            using (var searcher = new PrincipalSearcher(new UserPrincipal(Context())))
                 return searcher.FindAll().OfType<UserPrincipal>().ToList();
         }
 
@@ -32,7 +33,7 @@ namespace TransferData.Tests
             dbs.InDestination("insert into Positions(PositionCode,Name) values('P1','Engineer')");
             dbs.InDestination("insert into Employees(EmployeeCode,Name,PositionCode,Mobile) values(1050,'Abc Def Ghi','P1','0500000001')");
             dbs.InDestination("insert into SecurityUser(UserName,EmployeeCode) values('1050',1050)");
-            var account = new UserPrincipal(new PrincipalContext(ContextType.Domain, "corp.example", null, null))
+            var account = new UserPrincipal(Context())
             {
                 SamAccountName = "abc.ghi", DisplayName = "Old name", EmployeeId = "1050"
             };
@@ -52,6 +53,8 @@ namespace TransferData.Tests
 
                 dbs.Repository.GenerateActivDirectory(employee);
                 Assert.Throws<PrincipalExistsException>(() => dbs.Repository.GenerateActivDirectory(employee));
+                // "Abc Ghi" gives the account name (cn) "Abc Ghi" too.
+                Assert.Throws<PrincipalExistsException>(() => dbs.Repository.GenerateActivDirectory(new Employee { EmployeeCode = 1052, Name = "Abc Ghi", EMail = "abc.g@corp.example" }));
                 dbs.Repository.GenerateActivDirectory(new Employee { EmployeeCode = 1051, Name = "Jkl Mno" });
 
                 var account = Assert.Single(Accounts());
@@ -114,6 +117,36 @@ namespace TransferData.Tests
                 Assert.Equal("Old department", Attribute(account, "department"));
                 Assert.Equal("Old name", account.DisplayName);
                 Assert.Null(Attribute(account, "givenName"));
+            }
+        }
+
+        [Fact]
+        public void EmployeeTransfer_WithSyncManager_WritesTheManagersAccountWhereTheManagerHasOne()
+        {
+            using (var dbs = new TestDatabases(new Dictionary<string, string>
+            {
+                ["WorkedByActiveDirectory"] = "true", ["IsSyncTwoWayWithActivDirectory"] = "true", ["SyncManager"] = "true"
+            }))
+            {
+                // P1 is managed by employee 201, P2 by employee 300, who has no account.
+                dbs.InDestination("insert into Departments(DepartmentCode,Name,ManagerCode) values('P1','Retail',201),('P2','Stores',300)");
+                foreach (var (code, name, department) in new[] { (201, "Mona Saleh", "P1"), (1050, "Abc Ghi", "P1"), (1051, "Jkl Mno", "P1"), (1052, "Pqr Stu", "P2") })
+                {
+                    dbs.InSource("insert into Employees(EmployeeCode,Name) values(@code,@name)", new { code, name });
+                    dbs.InDestination("insert into Employees(EmployeeCode,Name,DepartmentCode) values(@code,@name,@department)", new { code, name, department });
+                    var account = new UserPrincipal(Context()) { SamAccountName = "u" + code, Name = name, EmployeeId = code.ToString() };
+                    account.Save();
+                    var entry = (DirectoryEntry)account.GetUnderlyingObject();
+                    entry.Properties["manager"].Value = "CN=Former,CN=Users,DC=corp,DC=example";
+                    entry.CommitChanges();
+                }
+
+                dbs.Repository.EmployeeTransfer();
+
+                var managers = Accounts().ToDictionary(a => a.EmployeeId, a => Attribute(a, "manager"));
+                Assert.Equal("CN=Mona Saleh,CN=Users,DC=corp,DC=example", managers["1050"]);
+                Assert.Equal("CN=Mona Saleh,CN=Users,DC=corp,DC=example", managers["1051"]);
+                Assert.Equal("CN=Former,CN=Users,DC=corp,DC=example", managers["1052"]);
             }
         }
 

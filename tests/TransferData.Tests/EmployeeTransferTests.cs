@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -10,16 +9,6 @@ namespace TransferData.Tests
     {
         private static readonly DateTime Today = DateTime.Today;
         private static readonly DateTime LongAgo = new DateTime(2020, 1, 1);
-
-        private static long ErrorLength() => File.Exists(TestDatabases.ErrorFile) ? new FileInfo(TestDatabases.ErrorFile).Length : 0;
-
-        private static string ErrorsSince(long length)
-        {
-            if (!File.Exists(TestDatabases.ErrorFile))
-                return "";
-            var text = File.ReadAllText(TestDatabases.ErrorFile);
-            return length < text.Length ? text.Substring((int)length) : "";
-        }
 
         private static void SeedSalaries(TestDatabases dbs)
         {
@@ -155,12 +144,12 @@ namespace TransferData.Tests
                 dbs.InDestination("insert into WF_OtherEmployeeTrack(EmployeeId,RequestTypeId,TrackId,OtherCode) values(999,2,2,1)");
                 dbs.InDestination("insert into EmployeesExtend(EmployeeExtendCode) values(999)");
                 dbs.InDestination("insert into EmployeeEducationData(EmployeeCode) values(999)");
-                var errors = ErrorLength();
+                var errors = TestDatabases.ErrorLength();
 
                 dbs.Repository.EmployeeTransfer();
                 dbs.Repository.EmployeeTransfer();
 
-                Assert.Equal("", ErrorsSince(errors));
+                Assert.Equal("", TestDatabases.ErrorsSince(errors));
                 Assert.Equal(new[] { "100:Alice:4", "101:New name:5" },
                     dbs.FromDestination("select EmployeeCode, Name, LocationCode from Employees order by EmployeeCode").Select(r => r.EmployeeCode + ":" + r.Name + ":" + r.LocationCode));
                 var login = Login(dbs, 100);
@@ -196,6 +185,24 @@ namespace TransferData.Tests
                 var login = Login(dbs, 100);
                 Assert.Equal(9, (int)login.SecurityGroupCode);
                 Assert.Equal(1, (int)dbs.FromDestination("select LocationCode from SecurityUserLocation where SecurityUserCode=@code", new { code = login.SecurityUserCode }).Single().LocationCode);
+            }
+        }
+
+        [Fact]
+        public void EmployeeTransfer_EmployeeWithoutLocation_IsUpdatedOnTheSecondRun()
+        {
+            using (var dbs = new TestDatabases())
+            {
+                SeedEmployeeSetup(dbs);
+                AddSourceEmployee(dbs, 100, "Alice", location: null);
+                var errors = TestDatabases.ErrorLength();
+
+                dbs.Repository.EmployeeTransfer();
+                dbs.InSource("update Employees set Name='Alice Smith', Mobile='0500000002'");
+                dbs.Repository.EmployeeTransfer();
+
+                Assert.Equal("", TestDatabases.ErrorsSince(errors));
+                Assert.Equal(new[] { "Alice Smith:0500000002:" }, dbs.FromDestination("select Name, Mobile, LocationCode from Employees").Select(r => r.Name + ":" + r.Mobile + ":" + r.LocationCode));
             }
         }
 
@@ -263,11 +270,11 @@ namespace TransferData.Tests
                 AddSourceEmployee(dbs, 100, "Alice");
                 AddSourceEmployee(dbs, 101, "Bob");
                 dbs.InDestination("create trigger FailAlice before insert on Employees when new.EmployeeCode=100 begin select raise(abort,'Alice refused'); end");
-                var errors = ErrorLength();
+                var errors = TestDatabases.ErrorLength();
 
                 dbs.Repository.EmployeeTransfer();
 
-                Assert.Contains("In EmployeeMainTransfer List", ErrorsSince(errors));
+                Assert.Contains("In EmployeeMainTransfer List", TestDatabases.ErrorsSince(errors));
                 Assert.Equal(new[] { 101 }, dbs.FromDestination("select EmployeeCode from Employees").Select(r => (int)r.EmployeeCode));
                 Assert.Equal("101", Login(dbs, 101).UserName);
             }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -152,11 +151,11 @@ namespace TransferData.Tests
                 dbs.InSource("insert into Courses(CourseCode,Name,MDT) values(1,null,@Today)", new { Today });
                 dbs.InSource("insert into Courses(CourseCode,Name,MDT) values(2,'Safety',@Today)", new { Today });
                 dbs.InSource("insert into CoursesPlanning(Serial,MDT) values(5,@Today)", new { Today });
-                var logged = File.Exists(TestDatabases.ErrorFile) ? File.ReadAllText(TestDatabases.ErrorFile).Length : 0;
+                var logged = TestDatabases.ErrorLength();
 
                 Assert.True(dbs.Repository.DashBoard());
 
-                var log = File.ReadAllText(TestDatabases.ErrorFile).Substring(logged);
+                var log = TestDatabases.ErrorsSince(logged);
                 Assert.Contains(" In StaffRoomsTypesTransfer List on Time:  ", log);
                 Assert.Contains(" In CoursesTransfer List on Time:  ", log);
                 Assert.Equal(2, (int)dbs.FromDestination("select RoomTypeCode from StaffRoomsTypes").Single().RoomTypeCode);
@@ -172,16 +171,16 @@ namespace TransferData.Tests
             {
                 dbs.InDestination("CREATE TABLE [dbo].[TimeAttend202401]([EmployeeCode] [int] NOT NULL, [Date] [datetime] NOT NULL, [AcTimeIn] [nvarchar](5) NULL, [AcTimeOut] [nvarchar](5) NULL, " +
                     "[VacationCode] [tinyint] NULL, [ComeLateMinutes] [int] NULL, [OutEarlyMinutes] [int] NULL, [TimeIn2] [nvarchar](8) NULL, [TimeOut2] [nvarchar](8) NULL, " +
-                    "[DateHijri] [nvarchar](10) NULL, [MDT] [datetime] NULL, PRIMARY KEY ([EmployeeCode], [Date]))");
+                    "[DateHijri] [nvarchar](10) NULL, PRIMARY KEY ([EmployeeCode], [Date]))");
                 DateTime day1 = new DateTime(2024, 1, 1), day2 = new DateTime(2024, 1, 2), day3 = new DateTime(2024, 1, 3);
                 dbs.InDestination("insert into VacationType(VacationCode,Name,Arabic_Name) values(1,'Annual','سنوية')");
                 dbs.InDestination("insert into TimePermissionsTypes(TimePermissionsSystemTypeCode,Name,Arabic_Name) values(4,'Errand','مأمورية')");
                 dbs.InDestination("insert into WF_PermissionRequest(PermissionRequestId,EmployeeId,PermissionsDate,HRApproval,TimePermissionCode,TotalMinutes) values(1,7,@day2,1,4,60)", new { day2 });
                 dbs.InDestination("insert into WF_PermissionRequest(PermissionRequestId,EmployeeId,PermissionsDate,HRApproval,TimePermissionCode,TotalMinutes) values(2,7,@day3,0,4,30)", new { day3 });
-                dbs.InDestination("insert into TimeAttend202401(EmployeeCode,Date,VacationCode,MDT) values(7,@day1,1,@Today)", new { day1, Today });
-                dbs.InDestination("insert into TimeAttend202401(EmployeeCode,Date,AcTimeIn,AcTimeOut,ComeLateMinutes,MDT) values(7,@day2,'08:10','15:00',10,@Today)", new { day2, Today });
-                dbs.InDestination("insert into TimeAttend202401(EmployeeCode,Date,AcTimeIn,MDT) values(7,@day3,'08:00',@Today)", new { day3, Today });
-                dbs.InDestination("insert into TimeAttend202401(EmployeeCode,Date,AcTimeIn,MDT) values(8,@day1,'09:00',@Today)", new { day1, Today });
+                dbs.InDestination("insert into TimeAttend202401(EmployeeCode,Date,VacationCode) values(7,@day1,1)", new { day1 });
+                dbs.InDestination("insert into TimeAttend202401(EmployeeCode,Date,AcTimeIn,AcTimeOut,ComeLateMinutes) values(7,@day2,'08:10','15:00',10)", new { day2 });
+                dbs.InDestination("insert into TimeAttend202401(EmployeeCode,Date,AcTimeIn) values(7,@day3,'08:00')", new { day3 });
+                dbs.InDestination("insert into TimeAttend202401(EmployeeCode,Date,AcTimeIn) values(8,@day1,'09:00')", new { day1 });
 
                 var rows = dbs.Repository.GetEmployeeAttendance(7, 2024, 1).OrderBy(r => r.Date).ToList();
 

@@ -65,6 +65,20 @@ namespace TransferData.Tests
         /// </summary>
         public static string ErrorFile => AppDomain.CurrentDomain.BaseDirectory + @"\Error\Error" + DateTime.Now.ToString("yyyy-MM-dd") + ".txt";
 
+        /// <summary>
+        /// The characters in today's error file, for ErrorsSince.
+        /// </summary>
+        public static int ErrorLength() => File.Exists(ErrorFile) ? File.ReadAllText(ErrorFile).Length : 0;
+
+        /// <summary>
+        /// What was logged after the error file had the given length.
+        /// </summary>
+        public static string ErrorsSince(int length)
+        {
+            var text = File.Exists(ErrorFile) ? File.ReadAllText(ErrorFile) : "";
+            return length < text.Length ? text.Substring(length) : "";
+        }
+
         private static void Execute(string connection, string sql, object param)
         {
             using (IDbConnection db = new SqlConnection(connection))

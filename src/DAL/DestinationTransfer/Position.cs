@@ -2,10 +2,6 @@ using System;
 
 namespace DAL.DestinationTransfer
 {
-    /// <summary>
-    /// PositionCode is text, as in Employees; the destination existence check reads it as int, so
-    /// codes must be numeric text.
-    /// </summary>
     public class Position
     {
         public string PositionCode { get; set; }
