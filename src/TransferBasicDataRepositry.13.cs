@@ -73,19 +73,21 @@ namespace BLL.TransferData
         /// </summary>
         private void ResultNetTransfer(DateTime salaryDate)
         {
-            CheckResultTablefound("ResultNet" + salaryDate.Year, "[Net] [float] NULL", "[EmployeeCode], [PYear], [Period]");
-            TransferTable("ResultNet" + salaryDate.Year, "EmployeeCode,PYear,Period", "PYear=@year and Period=@period", new { year = salaryDate.Year, period = salaryDate.Month });
+            string tableName = "ResultNet" + salaryDate.Year, keys = "EmployeeCode,PYear,Period";
+            CheckResultTablefound(tableName, "[Net] [float] NULL", keys);
+            TransferTable(tableName, keys, "PYear=@year and Period=@period", new { year = salaryDate.Year, period = salaryDate.Month });
         }
         private void ResultsTransfer(DateTime salaryDate)
         {
-            CheckResultTablefound("Results" + salaryDate.Year, "[BandCode] [int] NOT NULL, [Amount] [float] NULL", "[EmployeeCode], [PYear], [Period], [BandCode]");
-            TransferTable("Results" + salaryDate.Year, "EmployeeCode,PYear,Period,BandCode", "PYear=@year and Period=@period", new { year = salaryDate.Year, period = salaryDate.Month });
+            string tableName = "Results" + salaryDate.Year, keys = "EmployeeCode,PYear,Period,BandCode";
+            CheckResultTablefound(tableName, "[BandCode] [int] NOT NULL, [Amount] [float] NULL", keys);
+            TransferTable(tableName, keys, "PYear=@year and Period=@period", new { year = salaryDate.Year, period = salaryDate.Month });
         }
         private void ResultNetExtensionTransfer() { TransferTable("ResultNetExtension", "EmployeeCode,PYear,Period"); }
 
         /// <summary>
         /// Creates the year's pay result table in the destination when it is missing: EmployeeCode,
-        /// PYear and Period, then the given columns, keyed as its transfer matches rows. Any other
+        /// PYear and Period, then the given columns, keyed by the transfer's key columns. Any other
         /// failure is left to the transfer, which logs it.
         /// </summary>
         private void CheckResultTablefound(string tableName, string columns, string keys)

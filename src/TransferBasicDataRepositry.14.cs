@@ -25,6 +25,7 @@ namespace BLL.TransferData
                 using (IDbConnection db = new SqlConnection(DestinationConnection))
                 {
                     var accounts = searcher.FindAll().OfType<UserPrincipal>().ToList();
+                    var accountsByEmployeeId = accounts.ToLookup(a => a.EmployeeId);
                     foreach (var account in accounts)
                     {
                         try
@@ -45,7 +46,7 @@ namespace BLL.TransferData
                             var entry = (DirectoryEntry)account.GetUnderlyingObject();
                             // The directory keeps the manager as a reference to the manager's account.
                             string managerCode = Convert.ToString(emp.Manager);
-                            var manager = accounts.FirstOrDefault(a => a.EmployeeId == managerCode)?.DistinguishedName;
+                            var manager = accountsByEmployeeId[managerCode].FirstOrDefault()?.DistinguishedName;
                             var attributes = new (bool sync, string attribute, object value)[]
                             {
                                 (SyncInitials, "initials", string.Concat(name.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(part => part[0]))),
