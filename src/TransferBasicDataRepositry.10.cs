@@ -74,7 +74,7 @@ namespace BLL.TransferData
             catch (SqlException SQLEx)
             {
                 // A missing table is detected by SQL Server error 208 or by its message text. Any
-                // other SqlException falls through to return false.
+                // other SqlException is logged and falls through to return false.
                 if (SQLEx.Message.Contains("Invalid object name") || SQLEx.Number == 208)
                 {
                     // if the table is not found create it and continue 
@@ -162,6 +162,7 @@ namespace BLL.TransferData
                     return true;
 
                 }
+                CreateErrorFileAndWritErro(SQLEx, " In CheckTimeAttendancefound on Time:  ");
             }
             return false;
         }
@@ -215,13 +216,14 @@ namespace BLL.TransferData
             catch (SqlException SQLEx)
             {
                 // A missing source table ends the run, but the destination table may already have
-                // been created by the check above. Any other SqlException is swallowed and leaves
+                // been created by the check above. Any other SqlException is logged and leaves
                 // UsersList empty, so the sync below writes nothing. Exceptions that are not
                 // SqlException are not caught here.
                 if (SQLEx.Message.Contains("Invalid object name") || SQLEx.Number == 208)
                 {
                     return;
                 }
+                CreateErrorFileAndWritErro(SQLEx, " In X_SalaryTransfer on Time:  ");
 
             }
 
@@ -294,6 +296,7 @@ namespace BLL.TransferData
                     return true;
 
                 }
+                CreateErrorFileAndWritErro(SQLEx, " In CheckXSalaryfound on Time:  ");
             }
             return false;
         }
@@ -378,11 +381,12 @@ namespace BLL.TransferData
             catch (SqlException SQLEx)
             {
                 // A missing source table ends the run after the destination table may already have
-                // been created. Other SqlExceptions leave an empty list.
+                // been created. Other SqlExceptions are logged and leave an empty list.
                 if (SQLEx.Message.Contains("Invalid object name") || SQLEx.Number == 208)
                 {
                     return;
                 }
+                CreateErrorFileAndWritErro(SQLEx, " In X_EmployeeTransfer on Time:  ");
 
             }
 
@@ -555,6 +559,7 @@ namespace BLL.TransferData
                     return true;
 
                 }
+                CreateErrorFileAndWritErro(SQLEx, " In CheckXEmployeefound on Time:  ");
             }
             return false;
         }

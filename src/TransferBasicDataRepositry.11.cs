@@ -120,7 +120,7 @@ namespace BLL.TransferData
                     // The day columns [01] to [31] are read back as C01 to C31, because a C#
                     // property name cannot start with a digit. The INSERT below writes @C01 back
                     // into [01] and so on, so each alias must match its column.
-                    ss = db.Query<TimeSheetDataModel>("select [EmployeeCode],[Period],[PYear],[FirstDay],[LastDay],[TotalDays],[VT1],[VT2],[VT3],[VT4],[VT5],[VT6],[VT7],[VT8],[VT9],[VT10],[VT11],[VT12],[VT13],[LineType],[01] C01,[02] C02,[03] C03,[04] C04,[05] C05,[06] C06,[07] C07,[08] C08,[09] C09,[10] C10,[11] C11,[12] C12,[13] C13,[14] C14,[15] C15,[16] C16,[17] C17,[18] C18,[19] C19,[20] C20,[21] C21,[22] C22,[23] C23,[24] C24,[25] C25,[26] C26,[27] C27,[28] C28,[29] C29,[30] C30,[31] C31,[Serial],[Type],[SectionCode] FROM dbo.TimeSheet where MDT>=@mdt", new { mdt = getDate.Date }).ToList();
+                    ss = db.Query<TimeSheetDataModel>("select [EmployeeCode],[Period],[PYear],[FirstDay],[LastDay],[TotalDays],[VT1],[VT2],[VT3],[VT4],[VT5],[VT6],[VT7],[VT8],[VT9],[VT10],[VT11],[VT12],[VT13],[LineType],[01] C01,[02] C02,[03] C03,[04] C04,[05] C05,[06] C06,[07] C07,[08] C08,[09] C09,[10] C10,[11] C11,[12] C12,[13] C13,[14] C14,[15] C15,[16] C16,[17] C17,[18] C18,[19] C19,[20] C20,[21] C21,[22] C22,[23] C23,[24] C24,[25] C25,[26] C26,[27] C27,[28] C28,[29] C29,[30] C30,[31] C31,[Serial],[Type],[SectionCode],[HRApproval],[WorkingDays],[DepApproval] FROM dbo.TimeSheet where MDT>=@mdt", new { mdt = getDate.Date }).ToList();
                 }
                 using (IDbConnection db = new SqlConnection(DestinationConnection))
                 {
@@ -168,7 +168,7 @@ namespace BLL.TransferData
                     // This reads from DestinationConnection and writes to SourceConnection, the
                     // reverse of TimeSheetTransfer. Both use the same MDT cut-off and the same
                     // EmployeeCode, Period and PYear key.
-                    ss = db.Query<TimeSheetDataModel>("select [EmployeeCode],[Period],[PYear],[FirstDay],[LastDay],[TotalDays],[VT1],[VT2],[VT3],[VT4],[VT5],[VT6],[VT7],[VT8],[VT9],[VT10],[VT11],[VT12],[VT13],[LineType],[01] C01,[02] C02,[03] C03,[04] C04,[05] C05,[06] C06,[07] C07,[08] C08,[09] C09,[10] C10,[11] C11,[12] C12,[13] C13,[14] C14,[15] C15,[16] C16,[17] C17,[18] C18,[19] C19,[20] C20,[21] C21,[22] C22,[23] C23,[24] C24,[25] C25,[26] C26,[27] C27,[28] C28,[29] C29,[30] C30,[31] C31,[Serial],[Type],[SectionCode] FROM dbo.TimeSheet where MDT>=@mdt", new { mdt = getDate.Date }).ToList();
+                    ss = db.Query<TimeSheetDataModel>("select [EmployeeCode],[Period],[PYear],[FirstDay],[LastDay],[TotalDays],[VT1],[VT2],[VT3],[VT4],[VT5],[VT6],[VT7],[VT8],[VT9],[VT10],[VT11],[VT12],[VT13],[LineType],[01] C01,[02] C02,[03] C03,[04] C04,[05] C05,[06] C06,[07] C07,[08] C08,[09] C09,[10] C10,[11] C11,[12] C12,[13] C13,[14] C14,[15] C15,[16] C16,[17] C17,[18] C18,[19] C19,[20] C20,[21] C21,[22] C22,[23] C23,[24] C24,[25] C25,[26] C26,[27] C27,[28] C28,[29] C29,[30] C30,[31] C31,[Serial],[Type],[SectionCode],[HRApproval],[WorkingDays],[DepApproval] FROM dbo.TimeSheet where MDT>=@mdt", new { mdt = getDate.Date }).ToList();
                 }
                 using (IDbConnection db = new SqlConnection(SourceConnection))
                 {

@@ -352,8 +352,8 @@ namespace BLL.TransferData
                 // an entry pushes the file past the band, no further mail is sent for that file.
                 if (f.Length >= FileErrorLengthByByteToSendMail && f.Length <= FileErrorLengthByByteToSendMail + 5500)
                 {
-                    // Today's SendMail marker blocks a second mail on the same day. Yesterday's
-                    // marker is deleted so that markers do not pile up.
+                    // Today's SendMail marker, written once a mail went out, blocks a second mail
+                    // on the same day. Yesterday's marker is deleted so that markers do not pile up.
                     var fileSendDay = @"\Error\SendMail" + DateTime.Now.ToString("yyyy-MM-dd") + ".txt";
                     var fileOldYear = @"\Error\SendMail" + DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd") + ".txt";
                     var status = false;
@@ -366,9 +366,8 @@ namespace BLL.TransferData
                     {
                         status = true;
                     }
-                    if (IsSendMail && !status)
+                    if (IsSendMail && !status && SendMail())
                     {
-                        SendMail();
                         StreamWriter strsendMail = System.IO.File.CreateText(AppDomain.CurrentDomain.BaseDirectory + fileSendDay);
                         strsendMail.Close();
                     }
@@ -439,9 +438,8 @@ namespace BLL.TransferData
                 {
                     status = true;
                 }
-                if (IsSendMail && !status)
+                if (IsSendMail && !status && SendMail())
                 {
-                    SendMail();
                     StreamWriter strsendMail = System.IO.File.CreateText(AppDomain.CurrentDomain.BaseDirectory + fileSendDay);
                     strsendMail.Close();
                 }
@@ -526,8 +524,8 @@ namespace BLL.TransferData
                 // The port is stored as text; an empty or non-numeric value throws, and the method
                 // returns false.
                 using (SmtpClient client = new SmtpClient(config.HostName, Convert.ToInt32(config.Port)))
+                using (MailMessage message = new MailMessage())
                 {
-                    MailMessage message = new MailMessage();
                     // The sender address is the configured mail user name.
                     message.From = new MailAddress(config.UserName, config.DisplayName);
                     MailAddress toAdd = new MailAddress(tomail);
@@ -553,7 +551,8 @@ namespace BLL.TransferData
                         }
                     }
                     client.DeliveryMethod = SmtpDeliveryMethod.Network;
-                    client.EnableSsl = true;
+                    // Without a MailIsEnableSSL setting the connection uses SSL.
+                    client.EnableSsl = string.IsNullOrEmpty(config.IsEnableSSL) || Convert.ToBoolean(config.IsEnableSSL);
                     client.Timeout = int.MaxValue;
                     client.Send(message);
                     return true;

@@ -158,14 +158,15 @@ namespace BLL.TransferData
                 }
 
                 using (IDbConnection cn = new SqlConnection(DestinationConnection))
+                using (var scope = new System.Transactions.TransactionScope())
                 {
 
                     // The delete runs only when the source returned rows, so an empty source query
                     // leaves the destination calendar as it is.
                     if (myList.Count > 0)
                     {
-                        // Each statement commits on its own. If an insert throws, the loop stops
-                        // and the destination keeps only the rows inserted before it.
+                        // The delete and the inserts commit together. If an insert throws, the
+                        // scope rolls back and the destination keeps this year's calendar as it was.
                         string sqlquery = @"delete from  dbo.HolidaysMap where DayDate>=@MyDate";
                         cn.Execute(sqlquery, new { MyDate = myDate.Date});
                     }
@@ -182,6 +183,7 @@ namespace BLL.TransferData
                         string sqlquery = "INSERT INTO dbo.HolidaysMap  (DayDate,Name,Arabic_Name,Type,MyYear,OnlyReligionCode,DayDateHijri  ) VALUES(@DayDate,@Name,@Arabic_Name,@Type,@MyYear,@OnlyReligionCode,@DayDateHijri   )";
                         var inserredId = cn.Execute(sqlquery, item);
                     }
+                    scope.Complete();
                 }
             }
             catch (Exception ex)

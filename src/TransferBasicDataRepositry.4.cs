@@ -52,11 +52,14 @@ namespace BLL.TransferData
                             }
                             else
                             {
+                                // The source no longer has the row, so it is removed from the
+                                // destination; db here is the source connection.
+                                using (IDbConnection dbb = new SqlConnection(DestinationConnection))
+                                {
+                                    string deleteOfficial = "delete from dbo.LeaveTransaction where EmployeeCode=@EmployeeCode and Serial=@Serial";
 
-                                string insertOfficial = "INSERT INTO dbo.LeaveTransaction  (Serial,EmployeeCode,VacationCode,FromDate,ToDate,FromDateHijri,ToDateHijri,Comment,DaysCount,AddBy,AddDate,LastChangeBy,ChangeDate,VacationRequestSerial,MainType,[Return],RequiredReturnNotification,FCClosed,VacationStatusCode ) VALUES(@Serial,@EmployeeCode,@VacationCode,@FromDate,@ToDate,@FromDateHijri,@ToDateHijri,@Comment,@DaysCount,@AddBy,@AddDate,@LastChangeBy,@ChangeDate,@VacationRequestSerial,@MainType,@Return,@RequiredReturnNotification,@FCClosed,@VacationStatusCode)";
-
-                                var result = db.Execute(insertOfficial, LeaveTransaction);
-
+                                    var result = dbb.Execute(deleteOfficial, LeaveTransaction);
+                                }
 
                             }
                         }
@@ -447,7 +450,7 @@ namespace BLL.TransferData
             {
                 // Reads every source employee regardless of status or change date, so each call
                 // visits the full list.
-                Employee = db.Query<Employee>("SELECT  EmployeeCode,LocationCode,Arabic_Name,Name  FROM dbo.Employees ").ToList();
+                Employee = db.Query<Employee>("SELECT  EmployeeCode,LocationCode,Arabic_Name,Name,LevelCode,GeneralTypeCode  FROM dbo.Employees ").ToList();
 
 
             }
@@ -461,9 +464,7 @@ namespace BLL.TransferData
 
                 foreach (var Emp in Employee)
                 {
-                    // A failure for one employee is discarded without logging and the loop goes on
-                    // to the next one, unlike the other transfer methods, which write an error
-                    // file.
+                    // A failure for one employee is logged and the loop goes on to the next one.
                     try
                     {
                         CommonRepositry co = new CommonRepositry(SourceConnection, DestinationConnection);
@@ -477,7 +478,7 @@ namespace BLL.TransferData
 
                         // Accounts are created or moved only when the Close setting is 2. A
                         // missing setting converts to 0, so nothing is done; a non-numeric one
-                        // throws here and is discarded for every employee.
+                        // throws here and is logged for every employee.
                         if (Convert.ToInt16(ConfigurationManager.AppSettings["Close"]) == 2)
                         {
 
@@ -554,11 +555,10 @@ namespace BLL.TransferData
                             else
                             {
                                 // Runs only when the destination already holds a nonzero location
-                                // that differs from the source one, with a null source location
-                                // counted as 0. Example: destination 3 and source null compare as
-                                // 3 against 0, so the location is moved; a destination value of 0
-                                // never triggers a move.
-                                if (OldLocationCode != (Emp.LocationCode == null ? 0 : (int)Emp.LocationCode) && OldLocationCode != 0)
+                                // that differs from the source one. A null source location leaves
+                                // the login's location, and a destination value of 0 never
+                                // triggers a move.
+                                if (OldLocationCode != (Emp.LocationCode == null ? 0 : (int)Emp.LocationCode) && OldLocationCode != 0 && Emp.LocationCode != null)
                                 {
                                     int SecurityUserCode = db.Query<int>("SELECT SecurityUserCode from dbo.SecurityUser where EmployeeCode=@Code ", new
                                     {
@@ -576,7 +576,7 @@ namespace BLL.TransferData
                     }
                     catch (Exception ex)
                     {
-
+                        CreateErrorFileAndWritErro(ex, " In UpdateSecurityUserLocation List on Time:  ");
                     }
 
                 }

@@ -95,11 +95,18 @@ namespace BLL.TransferData
                             var count = db.Query<int>("SELECT EmployeeCode from dbo.Employees where EmployeeCode=@Code ", new { Code = item.EmployeeCode }).Count();
                             if (count > 0)
                             {
-                                // This runs only for employees already in the destination. A
-                                // failure in it skips the rest of this employee's steps.
+                                // This runs only for employees already in the destination. An
+                                // account the directory already holds is kept; any other failure
+                                // in it skips the rest of this employee's steps.
                                 if (AddNewUserInActivDirectory)
                                 {
-                                    GenerateActivDirectory(item);
+                                    try
+                                    {
+                                        GenerateActivDirectory(item);
+                                    }
+                                    catch (PrincipalExistsException)
+                                    {
+                                    }
                                 }
 
                                 // This compares against the destination row before the UPDATE
@@ -303,9 +310,10 @@ namespace BLL.TransferData
                                 else
                                 {
                                     // Only users who already had a login are re-located, and
-                                    // oldLocation 0 means there was no previous destination row.
+                                    // oldLocation 0 means there was no previous destination row,
+                                    // and a source without a location leaves the login's location.
                                     // The byte cast needs location codes from 0 to 255.
-                                    if (oldLocation != item.LocationCode && oldLocation != 0)
+                                    if (oldLocation != item.LocationCode && oldLocation != 0 && item.LocationCode != null)
                                     {
                                         var idSecUser = db.Query<int>("SELECT SecurityUserCode from dbo.SecurityUser where EmployeeCode=@Code ", new { Code = item.EmployeeCode }).FirstOrDefault();
                                         // item.LocationCode must be non-null here, because
@@ -380,10 +388,10 @@ namespace BLL.TransferData
                 UserPrincipal up = new UserPrincipal(pc);                
                 // The surname keeps the space before the last word. For "Abc Def Ghi", LastIndexOf
                 // gives 7, count is 11 - 7 = 4, and Substring(7, 4) is " Ghi", so Name becomes
-                // "Abc Ghi". A name with no space makes LastIndexOf return -1 and Substring throw.
-                // A null name throws as well. Both happen before the e-mail check.
+                // "Abc Ghi". A name with no space has no surname, so Name is the given name. A
+                // null name throws before the e-mail check.
                 int count = emp.Name.Length - emp.Name.LastIndexOf(' ');
-                string surname = emp.Name.Substring(emp.Name.LastIndexOf(' '), count);
+                string surname = emp.Name.Contains(' ') ? emp.Name.Substring(emp.Name.LastIndexOf(' '), count) : null;
                 string givenName = emp.Name.Split(' ')[0].ToString();
                 if (!string.IsNullOrEmpty(emp.EMail))
                 {

@@ -448,7 +448,7 @@ namespace BLL.TransferData
                             var GetSecurityUserCodebyEmpFunquery = @"SELECT SecurityUserCode from dbo.SecurityUser where EmployeeCode=@Code ";
                             // SingleOrDefault throws if the manager has more than one SecurityUser
                             // row. The per-section catch logs it and moves on. If the manager has
-                            // no user, the code stays 0.
+                            // no user, the code stays 0 and nothing is inserted.
                             item.SecurityUserCode = db.Query<int>(GetSecurityUserCodebyEmpFunquery, new { Code = item.ManagerCode }).SingleOrDefault();
 
                             // Duplicates are judged on user, section and location together. The
@@ -458,7 +458,7 @@ namespace BLL.TransferData
                             var countSec = db.Query<int>(query1, new { user = item.SecurityUserCode, section = item.SectionCode, location = item.MandatoryLocation }).Count();
 
 
-                            if (countSec == 0)
+                            if (countSec == 0 && item.SecurityUserCode != 0)
                             {
 
 

@@ -19,8 +19,8 @@ namespace BLL.TransferData
 
         #region --------------------------------- Air Ticket ---------------------------------
         /// <summary>
-        /// Copies department-approved, open, uncancelled air ticket requests with their selected
-        /// offer into HR.
+        /// Copies department-approved, open air ticket requests with their selected offer into HR,
+        /// and passes a web cancellation on to a request HR already has.
         /// </summary>
         private void AirTicketRequestPost()
         {
@@ -35,7 +35,7 @@ namespace BLL.TransferData
                     // The IsSelected test in WHERE drops requests with no selected offer, so the
                     // left join behaves as an inner join. A request with several selected offers
                     // yields several rows.
-                    lstHRNotification = db.Query<AirTicketRequest>("SELECT WF_AirTicketRequest.AirTicketRequestCode,EmployeeCode,TicketFromDate,TicketFromDateHijri,TicketToDate,TicketToDateHijri,Comment,TrackCode,DepartmentApproval,CancelRequestNumber,CreatedBy,CreationDate,CreationDateHijri,Closed,PYear,Period,MainType,ModifiedBy,ModificationDate,ModificationDateHijri,AirTicketConditionCode,GoingAirlineCode,BackAirlineCode,AdultsCount,ChildrensCount,InfantsCount,IsVoucher,AmountBalance,AmountAgreement,PaymentPeriod,PaymentYear,WF_AirTicketOffer.GoingFromDate,WF_AirTicketOffer.GoingFromDateHijri,WF_AirTicketOffer.GoingToDate,WF_AirTicketOffer.GoingToDateHijri,WF_AirTicketOffer.BackFromDate,WF_AirTicketOffer.BackFromDateHijri,WF_AirTicketOffer.BackToDate,WF_AirTicketOffer.BackToDateHijri,WF_AirTicketOffer.AirlinesCompanyCode,WF_AirTicketOffer.AdultPrice,WF_AirTicketOffer.ChildPrice,WF_AirTicketOffer.InfantPrice FROM dbo.WF_AirTicketRequest left join WF_AirTicketOffer on WF_AirTicketOffer.AirTicketRequestCode=WF_AirTicketRequest.AirTicketRequestCode   where  DepartmentApproval=1 and WF_AirTicketOffer.IsSelected=1  and  (Closed is null or Closed=0) and CancelRequestNumber is null").ToList();
+                    lstHRNotification = db.Query<AirTicketRequest>("SELECT WF_AirTicketRequest.AirTicketRequestCode,EmployeeCode,TicketFromDate,TicketFromDateHijri,TicketToDate,TicketToDateHijri,Comment,TrackCode,DepartmentApproval,CancelRequestNumber,CreatedBy,CreationDate,CreationDateHijri,Closed,PYear,Period,MainType,ModifiedBy,ModificationDate,ModificationDateHijri,AirTicketConditionCode,GoingAirlineCode,BackAirlineCode,AdultsCount,ChildrensCount,InfantsCount,IsVoucher,AmountBalance,AmountAgreement,PaymentPeriod,PaymentYear,WF_AirTicketOffer.GoingFromDate,WF_AirTicketOffer.GoingFromDateHijri,WF_AirTicketOffer.GoingToDate,WF_AirTicketOffer.GoingToDateHijri,WF_AirTicketOffer.BackFromDate,WF_AirTicketOffer.BackFromDateHijri,WF_AirTicketOffer.BackToDate,WF_AirTicketOffer.BackToDateHijri,WF_AirTicketOffer.AirlinesCompanyCode,WF_AirTicketOffer.AdultPrice,WF_AirTicketOffer.ChildPrice,WF_AirTicketOffer.InfantPrice FROM dbo.WF_AirTicketRequest left join WF_AirTicketOffer on WF_AirTicketOffer.AirTicketRequestCode=WF_AirTicketRequest.AirTicketRequestCode   where  DepartmentApproval=1 and WF_AirTicketOffer.IsSelected=1  and  (Closed is null or Closed=0)").ToList();
                     foreach (var item in lstHRNotification)
                     {
                         // FirstOrDefault leaves the user name null when no SecurityUser matches.
@@ -55,8 +55,8 @@ namespace BLL.TransferData
                         item.Closed = false;
                         item.MDT = DateTime.Now;
                         int Count = conn.Query<int>("SELECT  EmployeeCode from dbo.WF_AirTicketRequest where EmployeeCode=@code and TicketFromDate=@TicketFromDate", new { code = item.EmployeeCode, TicketFromDate = item.TicketFromDate }).Count();
-                        // Every selected request has a null CancelRequestNumber, so this update
-                        // writes null to the matching HR row.
+                        // The update passes the web request's CancelRequestNumber to the matching
+                        // HR row; a request cancelled before it reached HR is not inserted.
                         if (Count > 0)
                         {
                             string query = @"Update dbo.WF_AirTicketRequest " +
@@ -64,7 +64,7 @@ namespace BLL.TransferData
                                              " where EmployeeCode=@EmployeeCode and TicketFromDate=@TicketFromDate";
                             var affectedRowsCommand = conn.Execute(query, item);
                         }
-                        else
+                        else if (item.CancelRequestNumber == null)
                         {
                             // Apostrophes are replaced only on the insert path; an update never
                             // changes the comment.
@@ -239,6 +239,7 @@ namespace BLL.TransferData
                         // commit or roll back together. Each promotion gets its own scope.
                         using (var transactionScope = new System.Transactions.TransactionScope(System.Transactions.TransactionScopeOption.Required))
                         {
+                            bool detailFailed = false;
                             item.MDT = DateTime.Now;
                             // A promotion counts as transferred when HR already has one for the
                             // same employee and PromotionDate.
@@ -281,8 +282,8 @@ namespace BLL.TransferData
 
                                 foreach (var itemDetails in item.WF_PromotionRequestDetail)
                                 {
-                                    // A failing band is logged and skipped; the remaining bands
-                                    // and the promotion header still go through to Complete.
+                                    // A failing band is logged, and the scope is then not
+                                    // completed, so the whole promotion rolls back.
                                     try
                                     {
                                         itemDetails.Serial = item.Serial;
@@ -324,6 +325,7 @@ namespace BLL.TransferData
                                     catch (Exception ex)
                                     {
                                         CreateErrorFileAndWritErro(ex, " In PromotionRequestPost Details on Time:  ");
+                                        detailFailed = true;
                                     }
 
 
@@ -331,8 +333,9 @@ namespace BLL.TransferData
 
                             }
                             // Reached even when the promotion already existed and nothing was
-                            // written, and even after a detail failed in the inner catch.
-                            transactionScope.Complete();
+                            // written, but not after a detail failed in the inner catch.
+                            if (!detailFailed)
+                                transactionScope.Complete();
                         }
                     }
                 }

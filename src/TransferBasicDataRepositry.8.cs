@@ -281,8 +281,8 @@ namespace BLL.TransferData
                                 int resultupdateSalaryRecord = connectionSystem.Execute(sqlcmd, item);
                                 // Walks up the hierarchy from the new division: Divisions gives
                                 // Org4, Org4 gives Org5, and so on up to Org9. The walk stops at
-                                // the first empty parent, so the higher levels are left as they
-                                // were on the item.
+                                // the first empty parent, so the higher levels stay empty on the
+                                // item.
                                 if (AddOrganizationStructureFrom != 68)
                                 {
                                     item.Org4Code = connectionSystem.Query<string>(@"SELECT  FatherCode from dbo.Divisions where DivisionCode=@code ", new { code = Convert.ToString((object)item.NewDivision) }).FirstOrDefault();
@@ -303,9 +303,9 @@ namespace BLL.TransferData
                                     
                                 }
                                 // Overwrites position, organisation, cost centre, location and
-                                // level, including all six Org levels, with the request's new
-                                // values.
-                                string sqlUpdateEmoloyee = "Update Employees set   DivisionCode=@NewDivision,DepartmentCode=@NewDepartment,SectionCode=@NewSection,PositionCode=@NewPosition,MDT=@MDT,CostCenter=@NewCostCenter,GeneralTypeCode=@NewGeneralType,LocationCode=@NewLocation,LevelCode=@NewLevel,Org4Code=@Org4Code,Org5Code=@Org5Code,Org6Code=@Org6Code,Org7Code=@Org7Code,Org8Code=@Org8Code,Org9Code=@Org9Code  where EmployeeCode=@EmployeeCode ";
+                                // level with the request's new values. An Org level left empty on
+                                // the item keeps the employee's value.
+                                string sqlUpdateEmoloyee = "Update Employees set   DivisionCode=@NewDivision,DepartmentCode=@NewDepartment,SectionCode=@NewSection,PositionCode=@NewPosition,MDT=@MDT,CostCenter=@NewCostCenter,GeneralTypeCode=@NewGeneralType,LocationCode=@NewLocation,LevelCode=@NewLevel,Org4Code=isnull(@Org4Code,Org4Code),Org5Code=isnull(@Org5Code,Org5Code),Org6Code=isnull(@Org6Code,Org6Code),Org7Code=isnull(@Org7Code,Org7Code),Org8Code=isnull(@Org8Code,Org8Code),Org9Code=isnull(@Org9Code,Org9Code)  where EmployeeCode=@EmployeeCode ";
 
                                 int resultupdate = connectionSystem.Execute(sqlUpdateEmoloyee, item);
                                 // The request is flagged synced only when an Employees row was

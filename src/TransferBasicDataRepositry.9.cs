@@ -316,12 +316,12 @@ namespace BLL.TransferData
         {
             try
             {
-                var date = _destinationEntities.WF_PermissionRequest.Select(s => s.HRApprovalDate).ToList().Max() ?? DateTime.Now;
+                var date = _destinationEntities.WF_OverTimeRequest.Select(s => s.HRApprovalDate).ToList().Max() ?? DateTime.Now;
                 List<OverTimeRequest> oOverTimeRequest;
                 using (IDbConnection dbsource = new SqlConnection(SourceConnection))
                 {
-                    // Only payroll overtime rows with Approved2 equal to 1 are read.
-                    oOverTimeRequest = dbsource.Query<OverTimeRequest>("SELECT Serial, Approved2, Approved2Date, Approved2Comment FROM dbo.OverTimeRequests  where  Approved2=1 and Approved2Date is not null and  Approved2Date>=@ApprovedDate", new { ApprovedDate = date.Date }).ToList();
+                    // Only payroll overtime rows with a decision (Approved2 not 0) are read.
+                    oOverTimeRequest = dbsource.Query<OverTimeRequest>("SELECT Serial, Approved2, Approved2Date, Approved2Comment FROM dbo.OverTimeRequests  where  Approved2!=0 and Approved2Date is not null and  Approved2Date>=@ApprovedDate", new { ApprovedDate = date.Date }).ToList();
                 }
                 var wfOverTimeRequests = oOverTimeRequest.Select(s => new WF_OverTimeRequest
                 {

@@ -60,6 +60,26 @@ namespace TransferData.Tests
         }
 
         [Fact]
+        public void BasiData_HolidayTheDestinationRefuses_KeepsThisYearsCalendar()
+        {
+            using (var dbs = new TestDatabases())
+            {
+                var newYear = new DateTime(Today.Year, 1, 1);
+                dbs.InDestination("drop table HolidaysMap");
+                dbs.InDestination("CREATE TABLE [dbo].[HolidaysMap]([DayDate] [datetime] NULL, [Name] [nvarchar](100) NOT NULL, [Arabic_Name] [nvarchar](100) NULL, [Type] [tinyint] NULL, [MyYear] [int] NULL, [OnlyReligionCode] [tinyint] NULL, [DayDateHijri] [nvarchar](10) NULL)");
+                dbs.InDestination("insert into HolidaysMap(DayDate,Name) values(@newYear,'New year')", new { newYear });
+                dbs.InSource("insert into HolidaysMap(Serial,DayDate,Name) values(1,@newYear,'New year day')", new { newYear });
+                dbs.InSource("insert into HolidaysMap(Serial,DayDate,Name) values(2,@day,null)", new { day = newYear.AddDays(1) });
+                var logged = TestDatabases.ErrorLength();
+
+                dbs.Repository.BasiData();
+
+                Assert.Contains(" In HolidyMapTransfer on Time:  ", TestDatabases.ErrorsSince(logged));
+                Assert.Equal("New year", dbs.FromDestination("select Name from HolidaysMap").Single().Name);
+            }
+        }
+
+        [Fact]
         public void BasiData_WithTriggers_CopiesOnlyCostCentersAndVacationTypes()
         {
             using (var dbs = new TestDatabases(new Dictionary<string, string> { ["WorkedByTrigger"] = "true" }))

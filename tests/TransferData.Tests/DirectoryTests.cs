@@ -156,15 +156,24 @@ namespace TransferData.Tests
             using (var dbs = new TestDatabases(new Dictionary<string, string> { ["AddNewUserInActivDirectory"] = "true" }))
             {
                 dbs.InSource("insert into Sections(SectionCode,Name) values('S1','Sales')");
-                foreach (var employee in new[] { new { code = 1050, email = "abc.ghi@corp.example" }, new { code = 1051, email = "jkl.mno@corp.example" } })
-                    dbs.InSource("insert into Employees(EmployeeCode,Name,SectionCode,HiringDate,EMail,MDT) values(@code,'Abc Def Ghi','S1',@hired,@email,@today)",
-                        new { employee.code, employee.email, hired = new DateTime(2020, 1, 1), today = DateTime.Today });
+                foreach (var employee in new[] { new { code = 1050, name = "Abc Def Ghi", email = "abc.ghi@corp.example" }, new { code = 1051, name = "Abc Def Ghi", email = "jkl.mno@corp.example" }, new { code = 1052, name = "Mona", email = "mona@corp.example" } })
+                    dbs.InSource("insert into Employees(EmployeeCode,Name,SectionCode,HiringDate,EMail,MDT) values(@code,@name,'S1',@hired,@email,@today)",
+                        new { employee.code, employee.name, employee.email, hired = new DateTime(2020, 1, 1), today = DateTime.Today });
                 dbs.InDestination("insert into Employees(EmployeeCode,Name,SectionCode,LocationCode) values(1050,'Abc Def Ghi','S1',1)");
+                dbs.InDestination("insert into Employees(EmployeeCode,Name,SectionCode,LocationCode) values(1052,'Mona','S1',1)");
 
                 dbs.Repository.EmployeeTransfer();
 
-                Assert.Equal(new[] { "abc.ghi" }, Accounts().Select(a => a.SamAccountName));
-                Assert.Equal(2, dbs.FromDestination("select * from Employees").Count);
+                Assert.Equal(new[] { "abc.ghi", "mona" }, Accounts().Select(a => a.SamAccountName));
+                Assert.Equal("Mona", Accounts()[1].Name);
+                Assert.Equal(3, dbs.FromDestination("select * from Employees").Count);
+
+                // The accounts exist now; the employees' changes still land on the next run.
+                dbs.InSource("update Employees set Mobile='0500000009'");
+                dbs.Repository.EmployeeTransfer();
+
+                Assert.Equal(3, dbs.FromDestination("select * from Employees where Mobile='0500000009'").Count);
+                Assert.Equal(2, Accounts().Count);
             }
         }
     }

@@ -23,11 +23,21 @@ namespace TransferData.Tests
 
         /// <summary>
         /// Starts the mail stand-in writing into folder and returns its port once it accepts connections.
+        /// Without startTls it is a server of the same store that offers no STARTTLS.
         /// </summary>
-        private static int StartMailServer(string folder)
+        private static int StartMailServer(string folder, bool startTls = true)
         {
             int port = FreePort();
-            new Thread(() => MailServer.Program.Main(new[] { port.ToString(), folder })) { IsBackground = true }.Start();
+            if (startTls)
+                new Thread(() => MailServer.Program.Main(new[] { port.ToString(), folder })) { IsBackground = true }.Start();
+            else
+            {
+                Directory.CreateDirectory(folder);
+                var services = new SmtpServer.ComponentModel.ServiceProvider();
+                services.Add(new MailServer.EmlMessageStore(folder));
+                var options = new SmtpServer.SmtpServerOptionsBuilder().ServerName("localhost").Endpoint(e => e.Endpoint(new IPEndPoint(IPAddress.Loopback, port))).Build();
+                _ = new SmtpServer.SmtpServer(options, services).StartAsync(CancellationToken.None);
+            }
             for (int i = 0; i < 100; i++)
             {
                 try
@@ -85,6 +95,13 @@ namespace TransferData.Tests
 
                 dbs.InDestination("update ConfigParameter set ConfigValue=@port where ConfigKey='MailPort'", new { port = FreePort().ToString() });
                 Assert.False(dbs.Repository.SendMail("abc.ghi@corp.example", "<p>Hello</p>", "Welcome aboard"));
+
+                // A mail server without SSL, configured so.
+                string plainMails = Path.Combine(dbs.Folder, "plain");
+                dbs.InDestination("update ConfigParameter set ConfigValue=@port where ConfigKey='MailPort'", new { port = StartMailServer(plainMails, false).ToString() });
+                dbs.InDestination("insert into ConfigParameter(ConfigKey,ConfigValue) values('MailIsEnableSSL','false')");
+                Assert.True(dbs.Repository.SendMail("abc.ghi@corp.example", "<p>Plain</p>", "Welcome aboard"));
+                Assert.Contains("<p>Plain</p>", OnlyMail(plainMails));
             }
         }
 

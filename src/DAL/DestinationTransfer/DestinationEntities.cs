@@ -21,6 +21,7 @@ namespace DAL.DestinationTransfer
 
         public DbSet<WF_VacationRequest> WF_VacationRequest { get; set; }
         public DbSet<WF_PermissionRequest> WF_PermissionRequest { get; set; }
+        public DbSet<WF_OverTimeRequest> WF_OverTimeRequest { get; set; }
 
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
