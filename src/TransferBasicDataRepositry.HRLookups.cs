@@ -41,12 +41,12 @@ namespace BLL.TransferData
                         if (count > 0)
                         {
                             string sqlquery = @"Update dbo.ResignationReasons  set Name=@Name,Arabic_Name=@Arabic_Name,GeneralTerminatedCode=@GeneralTerminatedCode,NotCalculatedWithTurnover=@NotCalculatedWithTurnover   where ResignationCode=@ResignationCode ";
-                            var inserredId = cn.Execute(sqlquery, item);
+                            cn.Execute(sqlquery, item);
                         }
                         else
                         {
                             string sqlquery = "INSERT INTO dbo.ResignationReasons  (ResignationCode,Name,Arabic_Name,GeneralTerminatedCode,NotCalculatedWithTurnover  ) VALUES(@ResignationCode,@Name,@Arabic_Name,@GeneralTerminatedCode,@NotCalculatedWithTurnover   )";
-                            var inserredId = cn.Execute(sqlquery, item);
+                            cn.Execute(sqlquery, item);
                         }
                     }
                 }
@@ -82,12 +82,12 @@ namespace BLL.TransferData
                         if (count > 0)
                         {
                             string sqlquery = @"Update dbo.HRStatus  set Name=@Name,Arabic_Name=@Arabic_Name,PayStatusCode=@PayStatusCode,OutOfAttendanceMachine=@OutOfAttendanceMachine,OutOfCount=@OutOfCount,OutOfAttendanceSystem=@OutOfAttendanceSystem,TerminatedProcedure=@TerminatedProcedure,StatusProcedureCode=@StatusProcedureCode,HRActive=@HRActive    where HRStatusCode=@HRStatusCode ";
-                            var inserredId = cn.Execute(sqlquery, item);
+                            cn.Execute(sqlquery, item);
                         }
                         else
                         {
                             string sqlquery = "INSERT INTO dbo.HRStatus  (HRStatusCode,Name,Arabic_Name,PayStatusCode,OutOfAttendanceMachine,OutOfCount,OutOfAttendanceSystem,TerminatedProcedure,StatusProcedureCode,HRActive  ) VALUES(@HRStatusCode,@Name,@Arabic_Name,@PayStatusCode,@OutOfAttendanceMachine,@OutOfCount,@OutOfAttendanceSystem,@TerminatedProcedure,@StatusProcedureCode,@HRActive   )";
-                            var inserredId = cn.Execute(sqlquery, item);
+                            cn.Execute(sqlquery, item);
                         }
                     }
                 }
@@ -119,12 +119,12 @@ namespace BLL.TransferData
                         if (count > 0)
                         {
                             string sqlquery = @"Update dbo.VacationCalculationWays  set Name=@Name,Arabic_Name=@Arabic_Name,LessThanTen=@LessThanTen,CalculateAccordCode=@CalculateAccordCode    where VacationCalcCode=@VacationCalcCode ";
-                            var inserredId = cn.Execute(sqlquery, item);
+                            cn.Execute(sqlquery, item);
                         }
                         else
                         {
                             string sqlquery = "INSERT INTO dbo.VacationCalculationWays  (VacationCalcCode,Name,Arabic_Name,LessThanTen ,CalculateAccordCode ) VALUES(@VacationCalcCode,@Name,@Arabic_Name,@LessThanTen ,@CalculateAccordCode  )";
-                            var inserredId = cn.Execute(sqlquery, item);
+                            cn.Execute(sqlquery, item);
                         }
                     }
                 }
@@ -181,7 +181,7 @@ namespace BLL.TransferData
                         }
                         // Serial is read from the source but not inserted.
                         string sqlquery = "INSERT INTO dbo.HolidaysMap  (DayDate,Name,Arabic_Name,Type,MyYear,OnlyReligionCode,DayDateHijri  ) VALUES(@DayDate,@Name,@Arabic_Name,@Type,@MyYear,@OnlyReligionCode,@DayDateHijri   )";
-                        var inserredId = cn.Execute(sqlquery, item);
+                        cn.Execute(sqlquery, item);
                     }
                     scope.Complete();
                 }
@@ -216,12 +216,12 @@ namespace BLL.TransferData
                         if (count > 0)
                         {
                             string sqlquery = @"Update dbo.TimeScheduleTypes  set Name=@Name,Arabic_Name=@Arabic_Name,DayoffNumber1=@DayoffNumber1,DayoffNumber2=@DayoffNumber2,OutOfAutomaticSetWeekendDayInAttendanceSheet=@OutOfAutomaticSetWeekendDayInAttendanceSheet   where TimeScheduleTypeCode=@TimeScheduleTypeCode ";
-                            var inserredId = cn.Execute(sqlquery, item);
+                            cn.Execute(sqlquery, item);
                         }
                         else
                         {
                             string sqlquery = "INSERT INTO dbo.TimeScheduleTypes  (TimeScheduleTypeCode,Name,Arabic_Name,DayoffNumber1,DayoffNumber2,OutOfAutomaticSetWeekendDayInAttendanceSheet  ) VALUES(@TimeScheduleTypeCode,@Name,@Arabic_Name,@DayoffNumber1,@DayoffNumber2,@OutOfAutomaticSetWeekendDayInAttendanceSheet   )";
-                            var inserredId = cn.Execute(sqlquery, item);
+                            cn.Execute(sqlquery, item);
                         }
                     }
                 }
@@ -260,12 +260,12 @@ namespace BLL.TransferData
                         {
                             // Of the columns read by select *, only AirlineCode is copied.
                             string sqlquery = @"Update dbo.AirTicketDue  set AirlineCode=@AirlineCode  where EmployeeCode=@EmployeeCode ";
-                            var inserredId = cn.Execute(sqlquery, item);
+                            cn.Execute(sqlquery, item);
                         }
                         else
                         {
                             string sqlquery = "INSERT INTO dbo.AirTicketDue  (EmployeeCode,AirlineCode ) VALUES(@EmployeeCode,@AirlineCode )";
-                            var inserredId = cn.Execute(sqlquery, item);
+                            cn.Execute(sqlquery, item);
                         }
                     }
                 }
@@ -312,7 +312,7 @@ namespace BLL.TransferData
                         if (count > 0)
                         {
                             string sqlquery = @"Update dbo.PromotionReasons  set Name=@Name ,Arabic_Name=@Arabic_Name,SocialIncrease=@SocialIncrease where PromotionReasonCode=@PromotionReasonCode ";
-                            var inserredId = cn.Execute(sqlquery, item);
+                            cn.Execute(sqlquery, item);
                         }
                         else
                         {
@@ -321,7 +321,7 @@ namespace BLL.TransferData
                             // Server allows it on for only one table per session, so it must be
                             // off again before another table's batch can switch it on.
                             string sqlquery = "SET IDENTITY_INSERT dbo.PromotionReasons ON INSERT INTO dbo.PromotionReasons  (PromotionReasonCode,Name,Arabic_Name,SocialIncrease ) VALUES(@PromotionReasonCode,@Name,@Arabic_Name,@SocialIncrease ) SET IDENTITY_INSERT dbo.PromotionReasons OFF";
-                            var inserredId = cn.Execute(sqlquery, item);
+                            cn.Execute(sqlquery, item);
                         }
                     }
                 }
@@ -363,12 +363,12 @@ namespace BLL.TransferData
                                 // MDT is copied from the source row, so the destination keeps the
                                 // source modification time. The other transfers do not write MDT.
                                 string sqlquery = @"Update dbo.PenaltyCategories  set Name=@Name ,Arabic_Name=@Arabic_Name,Closed=@Closed,MDT=@MDT where PenaltyCategoryCode=@PenaltyCategoryCode ";
-                                var inserredId = cn.Execute(sqlquery, item);
+                                cn.Execute(sqlquery, item);
                             }
                             else
                             {
                                 string sqlquery = "INSERT INTO dbo.PenaltyCategories  (PenaltyCategoryCode,Name,Arabic_Name,Closed,MDT ) VALUES(@PenaltyCategoryCode,@Name,@Arabic_Name,@Closed,@MDT  )";
-                                var inserredId = cn.Execute(sqlquery, item);
+                                cn.Execute(sqlquery, item);
                             }
                         }
                         catch (Exception ex)
@@ -410,7 +410,7 @@ namespace BLL.TransferData
                             if (count > 0)
                             {
                                 string sqlquery = @"Update dbo.PenaltiesList  set Name=@Name ,Arabic_Name=@Arabic_Name,Amount1=@Amount1,Amount2=@Amount2,Amount3=@Amount3,Amount4=@Amount4,AmountValue=@AmountValue,Closed=@Closed,PenaltyCategoryCode=@PenaltyCategoryCode where PenaltyCode=@PenaltyCode ";
-                                var inserredId = cn.Execute(sqlquery, item);
+                                cn.Execute(sqlquery, item);
                             }
                             else
                             {
@@ -418,7 +418,7 @@ namespace BLL.TransferData
                                 // PenaltyCode is kept and IDENTITY_INSERT is turned off before the
                                 // batch ends.
                                 string sqlquery = " SET IDENTITY_INSERT [dbo].[PenaltiesList] ON INSERT INTO dbo.PenaltiesList  (PenaltyCode,Name,Arabic_Name,Amount1,Amount2,Amount3,Amount4,AmountValue,Closed,PenaltyCategoryCode ) VALUES(@PenaltyCode,@Name,@Arabic_Name,@Amount1,@Amount2,@Amount3,@Amount4,@AmountValue,@Closed,@PenaltyCategoryCode  ) SET IDENTITY_INSERT [dbo].[PenaltiesList] OFF";
-                                var inserredId = cn.Execute(sqlquery, item);
+                                cn.Execute(sqlquery, item);
                             }
                         }
                         catch (Exception ex)
@@ -461,14 +461,14 @@ namespace BLL.TransferData
                             if (count > 0)
                             {
                                 string sqlquery = @"Update dbo.Penalties  set EmployeeCode=@EmployeeCode ,PenaltyCode=@PenaltyCode,Once=@Once,Date=@Date,Amount=@Amount,Period=@Period,PYear=@PYear,Closed=@Closed,ExpirationDate=@ExpirationDate where Serial=@Serial ";
-                                var inserredId = cn.Execute(sqlquery, item);
+                                cn.Execute(sqlquery, item);
                             }
                             else
                             {
                                 // Serial is inserted as a plain column here, without
                                 // IDENTITY_INSERT.
                                 string sqlquery = "INSERT INTO dbo.Penalties  (Serial,EmployeeCode,PenaltyCode,Once,Date,Amount,Period,PYear,Closed,ExpirationDate ) VALUES(@Serial,@EmployeeCode,@PenaltyCode,@Once,@Date,@Amount,@Period,@PYear,@Closed,@ExpirationDate  )";
-                                var inserredId = cn.Execute(sqlquery, item);
+                                cn.Execute(sqlquery, item);
                             }
                         }
                         catch (Exception ex)
@@ -509,14 +509,14 @@ namespace BLL.TransferData
                             if (count > 0)
                             {
                                 string sqlquery = "Update dbo.Religion  set Name= @Name ,Arabic_Name=@Arabic_Name  where ReligionCode=@ReligionCode";
-                                var inserredId = cn.Execute(sqlquery, item);
+                                cn.Execute(sqlquery, item);
                             }
                             else
                             {
                                 // Same pattern again: the source ReligionCode is kept as the
                                 // destination key.
                                 string sqlquery = @" SET IDENTITY_INSERT dbo.Religion ON  INSERT INTO dbo.Religion  (ReligionCode ,Name ,Arabic_Name) VALUES(@ReligionCode, @Name, @Arabic_Name ) SET IDENTITY_INSERT dbo.Religion OFF";
-                                var inserredId = cn.Execute(sqlquery, item);
+                                cn.Execute(sqlquery, item);
                             }
                         }
                         catch (Exception ex)

@@ -67,7 +67,7 @@ namespace BLL.TransferData
                             // Only Name and Arabic_Name are refreshed. Other columns of an
                             // existing row keep their destination values.
                             var updateItems = @"Update dbo.Insurer  set Name= @Name ,Arabic_Name=@Arabic_Name   where InsurerCode=@InsurerCode";
-                            var resultitems = db.Execute(updateItems, item);
+                            db.Execute(updateItems, item);
                         }
                         else
                         {
@@ -78,7 +78,7 @@ namespace BLL.TransferData
                             // or the insert would run without the setting and the next table could
                             // not switch it on.
                             var quryItem = " SET IDENTITY_INSERT dbo.Insurer ON INSERT INTO dbo.Insurer  (InsurerCode ,Name ,Arabic_Name) VALUES(@InsurerCode, @Name, @Arabic_Name) SET IDENTITY_INSERT dbo.Insurer OFF";
-                            var count1 = db.Execute(quryItem, item);
+                            db.Execute(quryItem, item);
                         }
                     }
                 }
@@ -104,18 +104,18 @@ namespace BLL.TransferData
         {
             try
             {
-                List<GeneralType> Insurers;
+                List<GeneralType> generalTypes;
                 var parameters = new { mdt = getDate.Date };
                 using (IDbConnection db = new SqlConnection(SourceConnection))
                 {
-                    Insurers = db.Query<GeneralType>(
+                    generalTypes = db.Query<GeneralType>(
                            @"SELECT  *   from GeneralTypes where MDT>=@mdt",
                            param: parameters
                            , buffered: true).ToList();
                 }
                 using (IDbConnection db = new SqlConnection(DestinationConnection))
                 {
-                    foreach (var item in Insurers)
+                    foreach (var item in generalTypes)
                     {
                         int count = db.Query<int>(
                       @"SELECT GeneralTypeCode from dbo.GeneralTypes where GeneralTypeCode=@Code",
@@ -126,12 +126,12 @@ namespace BLL.TransferData
                             // ManagerCode is copied along with the names, so a manager changed at
                             // the source overwrites the destination value.
                             var updateItems = @"Update dbo.GeneralTypes  set Name= @Name ,Arabic_Name=@Arabic_Name,ManagerCode=@ManagerCode   where GeneralTypeCode=@GeneralTypeCode";
-                            var resultitems = db.Execute(updateItems, item);
+                            db.Execute(updateItems, item);
                         }
                         else
                         {
                             var quryItem = "INSERT INTO dbo.GeneralTypes  (GeneralTypeCode ,Name ,Arabic_Name,ManagerCode) VALUES(@GeneralTypeCode, @Name, @Arabic_Name,@ManagerCode)";
-                            var count1 = db.Execute(quryItem, item);
+                            db.Execute(quryItem, item);
                         }
                     }
                 }
@@ -151,18 +151,18 @@ namespace BLL.TransferData
         {
             try
             {
-                List<Currency> Insurers;
+                List<Currency> currencies;
                 var parameters = new { mdt = getDate.Date };
                 using (IDbConnection db = new SqlConnection(SourceConnection))
                 {
-                    Insurers = db.Query<Currency>(
+                    currencies = db.Query<Currency>(
                            @"SELECT  *   from Currencies where MDT>=@mdt",
                            param: parameters
                            , buffered: true).ToList();
                 }
                 using (IDbConnection db = new SqlConnection(DestinationConnection))
                 {
-                    foreach (var item in Insurers)
+                    foreach (var item in currencies)
                     {
                         try
                         {
@@ -173,7 +173,7 @@ namespace BLL.TransferData
                             if (count > 0)
                             {
                                 var updateItems = @"Update dbo.Currencies  set Name= @Name ,Arabic_Name=@Arabic_Name   where CurrencyCode=@CurrencyCode";
-                                var resultitems = db.Execute(updateItems, item);
+                                db.Execute(updateItems, item);
                             }
                             else
                             {
@@ -181,7 +181,7 @@ namespace BLL.TransferData
                                 // switches IDENTITY_INSERT on, for a destination where a column of
                                 // Currencies is an identity.
                                 var quryItem = "SET IDENTITY_INSERT dbo.Currencies ON INSERT INTO dbo.Currencies  (CurrencyCode ,Name ,Arabic_Name,Serial) VALUES(@CurrencyCode, @Name, @Arabic_Name,@CurrencyCode) SET IDENTITY_INSERT dbo.Currencies OFF";
-                                var count1 = db.Execute(quryItem, item);
+                                db.Execute(quryItem, item);
                             }
                         }
                         catch (Exception ex)
@@ -196,7 +196,7 @@ namespace BLL.TransferData
                                 // own. If it throws, the exception leaves the loop and reaches the
                                 // outer handler, and the remaining currencies are skipped.
                                 var quryItem = " INSERT INTO dbo.Currencies  (CurrencyCode ,Name ,Arabic_Name,Serial) VALUES(@CurrencyCode, @Name, @Arabic_Name,@CurrencyCode) ";
-                                var count1 = db.Execute(quryItem, item);
+                                db.Execute(quryItem, item);
                             }
                             else
                             {
@@ -223,18 +223,18 @@ namespace BLL.TransferData
         {
             try
             {
-                List<Nationality> Insurers;
+                List<Nationality> nationalities;
                 var parameters = new { mdt = getDate.Date };
                 using (IDbConnection db = new SqlConnection(SourceConnection))
                 {
-                    Insurers = db.Query<Nationality>(
+                    nationalities = db.Query<Nationality>(
                            @"SELECT  *   from Nationality where MDT>=@mdt",
                            param: parameters
                            , buffered: true).ToList();
                 }
                 using (IDbConnection db = new SqlConnection(DestinationConnection))
                 {
-                    foreach (var item in Insurers)
+                    foreach (var item in nationalities)
                     {
                         int count = db.Query<int>(
                                 @"SELECT NationalityCode from dbo.Nationality where NationalityCode=@Code",
@@ -243,14 +243,14 @@ namespace BLL.TransferData
                         if (count > 0)
                         {
                             var updateItems = @"Update dbo.Nationality  set Name= @Name ,Arabic_Name=@Arabic_Name,NationalityType=@NationalityType   where NationalityCode=@NationalityCode";
-                            var resultitems = db.Execute(updateItems, item);
+                            db.Execute(updateItems, item);
                         }
                         else
                         {
                             // Serial is filled with NationalityCode, so a new row's Serial always
                             // equals its code. Updates leave Serial untouched.
                             var quryItem = "SET IDENTITY_INSERT dbo.Nationality ON INSERT INTO dbo.Nationality  (NationalityCode ,Name ,Arabic_Name,NationalityType,Serial) VALUES(@NationalityCode, @Name, @Arabic_Name,@NationalityType,@NationalityCode) SET IDENTITY_INSERT dbo.Nationality OFF";
-                            var count1 = db.Execute(quryItem, item);
+                            db.Execute(quryItem, item);
                         }
                     }
                 }
@@ -269,18 +269,18 @@ namespace BLL.TransferData
         {
             try
             {
-                List<MaritalStatu> Insurers;
+                List<MaritalStatu> maritalStatuses;
                 var parameters = new { mdt = getDate.Date };
                 using (IDbConnection db = new SqlConnection(SourceConnection))
                 {
-                    Insurers = db.Query<MaritalStatu>(
+                    maritalStatuses = db.Query<MaritalStatu>(
                            @"SELECT  *   from MaritalStatus where MDT>=@mdt",
                            param: parameters
                            , buffered: true).ToList();
                 }
                 using (IDbConnection db = new SqlConnection(DestinationConnection))
                 {
-                    foreach (var item in Insurers)
+                    foreach (var item in maritalStatuses)
                     {
                         int count = db.Query<int>(
                                 @"SELECT MaritalCode from dbo.MaritalStatus where MaritalCode=@Code",
@@ -289,12 +289,12 @@ namespace BLL.TransferData
                         if (count > 0)
                         {
                             var updateItems = @"Update dbo.MaritalStatus  set Name= @Name ,Arabic_Name=@Arabic_Name   where MaritalCode=@MaritalCode";
-                            var resultitems = db.Execute(updateItems, item);
+                            db.Execute(updateItems, item);
                         }
                         else
                         {
                             var quryItem = "SET IDENTITY_INSERT dbo.MaritalStatus ON INSERT INTO dbo.MaritalStatus  (MaritalCode ,Name ,Arabic_Name,Serial) VALUES(@MaritalCode, @Name, @Arabic_Name,@MaritalCode) SET IDENTITY_INSERT dbo.MaritalStatus OFF";
-                            var count1 = db.Execute(quryItem, item);
+                            db.Execute(quryItem, item);
                         }
                     }
                 }
@@ -317,18 +317,18 @@ namespace BLL.TransferData
         {
             try
             {
-                List<Location> Insurers;
+                List<Location> locations;
                 var parameters = new { mdt = getDate.Date };
                 using (IDbConnection db = new SqlConnection(SourceConnection))
                 {
-                    Insurers = db.Query<Location>(
+                    locations = db.Query<Location>(
                            @"SELECT  *   from Location where MDT>=@mdt",
                            param: parameters
                            , buffered: true).ToList();
                 }
                 using (IDbConnection db = new SqlConnection(DestinationConnection))
                 {
-                    foreach (var item in Insurers)
+                    foreach (var item in locations)
                     {
                         int count = db.Query<int>(
                                 @"SELECT LocationCode from dbo.Location where LocationCode=@Code",
@@ -339,14 +339,14 @@ namespace BLL.TransferData
                             // IsMain is not in the update, so an existing location keeps whatever
                             // IsMain it has in the destination.
                             var updateItems = @"Update dbo.Location  set Name= @Name ,Arabic_Name=@Arabic_Name ,ManagerCode=@ManagerCode  where LocationCode=@LocationCode";
-                            var resultitems = db.Execute(updateItems, item);
+                            db.Execute(updateItems, item);
                         }
                         else
                         {
                             // A location created by this transfer always starts with IsMain = 0,
                             // whatever the source row holds.
                             var quryItem = "INSERT INTO dbo.Location  (LocationCode ,Name ,Arabic_Name,IsMain,ManagerCode) VALUES(@LocationCode, @Name, @Arabic_Name,0,@ManagerCode)";
-                            var count1 = db.Execute(quryItem, item);
+                            db.Execute(quryItem, item);
                         }
                     }
                 }
@@ -371,18 +371,18 @@ namespace BLL.TransferData
         {
             try
             {
-                List<Position> Insurers;
+                List<Position> positions;
                 var parameters = new { mdt = getDate.Date };
                 using (IDbConnection db = new SqlConnection(SourceConnection))
                 {
-                    Insurers = db.Query<Position>(
+                    positions = db.Query<Position>(
                            @"SELECT  *   from Positions where MDT>=@mdt",
                            param: parameters
                            , buffered: true).ToList();
                 }
                 using (IDbConnection db = new SqlConnection(DestinationConnection))
                 {
-                    foreach (var item in Insurers)
+                    foreach (var item in positions)
                     {
                         try
                         {
@@ -396,12 +396,12 @@ namespace BLL.TransferData
                                 // So an existing position ends up matching the source in every
                                 // copied column.
                                 var updateItems = @"Update dbo.Positions  set Name= @Name ,Arabic_Name=@Arabic_Name ,MaximumSalary=@MaximumSalary,MinimumSalary=@MinimumSalary,LevelCode=@LevelCode,PositionGroupCode=@PositionGroupCode,CentralCode=@CentralCode,BudgetSalary=@BudgetSalary  where PositionCode=@PositionCode";
-                                var resultitems = db.Execute(updateItems, item);
+                                db.Execute(updateItems, item);
                             }
                             else
                             {
                                 var quryItem = "INSERT INTO dbo.Positions  (PositionCode ,Name ,Arabic_Name,MaximumSalary,MinimumSalary,LevelCode,PositionGroupCode,CentralCode,BudgetSalary) VALUES(@PositionCode, @Name, @Arabic_Name,@MaximumSalary,@MinimumSalary,@LevelCode,@PositionGroupCode,@CentralCode,@BudgetSalary)";
-                                var count1 = db.Execute(quryItem, item);
+                                db.Execute(quryItem, item);
                             }
                         }
                         catch (Exception ex)
@@ -429,18 +429,18 @@ namespace BLL.TransferData
         {
             try
             {
-                List<Contract> Insurers;
+                List<Contract> contracts;
                 var parameters = new { mdt = getDate.Date };
                 using (IDbConnection db = new SqlConnection(SourceConnection))
                 {
-                    Insurers = db.Query<Contract>(
+                    contracts = db.Query<Contract>(
                            @"SELECT  *   from Contract where MDT>=@mdt",
                            param: parameters
                            , buffered: true).ToList();
                 }
                 using (IDbConnection db = new SqlConnection(DestinationConnection))
                 {
-                    foreach (var item in Insurers)
+                    foreach (var item in contracts)
                     {
                         int count = db.Query<int>(
                                         @"SELECT ContractCode from dbo.Contract where ContractCode=@Code",
@@ -451,12 +451,12 @@ namespace BLL.TransferData
                             // Closed is copied as well, so a contract closed at the source is also
                             // closed in the destination.
                             var updateItems = @"Update dbo.Contract  set Name= @Name ,Arabic_Name=@Arabic_Name,Period=@Period,Probation=@Probation,ProbationDurationByDays=@ProbationDurationByDays,WDName=@WDName,FixedTerm=@FixedTerm,Closed=@Closed ,ContractGroupCode=@ContractGroupCode  where ContractCode=@ContractCode";
-                            var resultitems = db.Execute(updateItems, item);
+                            db.Execute(updateItems, item);
                         }
                         else
                         {
                             var quryItem = " SET IDENTITY_INSERT dbo.Contract ON INSERT INTO dbo.Contract  (ContractCode,Name,Arabic_Name,Period,Probation,ProbationDurationByDays,WDName,FixedTerm,Closed,ContractGroupCode) VALUES(@ContractCode,@Name,@Arabic_Name,@Period,@Probation,@ProbationDurationByDays,@WDName,@FixedTerm,@Closed,@ContractGroupCode) SET IDENTITY_INSERT dbo.Contract OFF";
-                            var count1 = db.Execute(quryItem, item);
+                            db.Execute(quryItem, item);
                         }
                     }
                 }
@@ -480,18 +480,18 @@ namespace BLL.TransferData
         {
             try
             {
-                List<VacationType> Insurers;
+                List<VacationType> vacationTypes;
                 var parameters = new { mdt = getDate.Date };
                 using (IDbConnection db = new SqlConnection(SourceConnection))
                 {
-                    Insurers = db.Query<VacationType>(
+                    vacationTypes = db.Query<VacationType>(
                            @"SELECT  *   from VacationType where MDT>=@mdt",
                            param: parameters
                            , buffered: true).ToList();
                 }
                 using (IDbConnection db = new SqlConnection(DestinationConnection))
                 {
-                    foreach (var item in Insurers)
+                    foreach (var item in vacationTypes)
                     {
                         int count = db.Query<int>(
                                 @"SELECT VacationCode from dbo.VacationType where VacationCode=@Code",
@@ -504,7 +504,7 @@ namespace BLL.TransferData
                             // AccountHours are set only when the row is first created. Later
                             // source changes to them are not carried to an existing row.
                             var updateItems = @"Update dbo.VacationType  set Name= @Name ,Arabic_Name=@Arabic_Name,Abbreviation=@Abbreviation,discount=@discount,BandCode=@BandCode,AnnalLessenDue=@AnnalLessenDue,DayoffLessenDue=@DayoffLessenDue,HolidayLessenDue=@HolidayLessenDue,ByRequest=@ByRequest,MYColor=@MYColor,Closed=@Closed,FinanceEffect=@FinanceEffect,ConnectWithBus=@ConnectWithBus,DeductH=@DeductH,TransportationAllowance=@TransportationAllowance,VacationCollectCode=@VacationCollectCode,HidInDiscrepancy=@HidInDiscrepancy,Present=@Present,RequestSystem=@RequestSystem,HidinAttendanceSystem=@HidinAttendanceSystem,OutofHolidayPayment=@OutofHolidayPayment,AutomaticPenalty=@AutomaticPenalty ,MaximumDaysConsumedPerYear=@MaximumDaysConsumedPerYear ,TheMinimumNumberOfDaysAtATime=@TheMinimumNumberOfDaysAtATime,TheMaximumNumberOfDaysAtATime=@TheMaximumNumberOfDaysAtATime ,BonusEffect=@BonusEffect,MandatoryComment=@MandatoryComment,AttachedFileMandatory=@AttachedFileMandatory,FixedNumberOfDays=@FixedNumberOfDays  where VacationCode=@VacationCode";
-                            var resultitems = db.Execute(updateItems, item);
+                            db.Execute(updateItems, item);
                         }
                         else
                         {
@@ -512,7 +512,7 @@ namespace BLL.TransferData
                             // VacationType. Otherwise Dapper sends no parameter for it, and the
                             // statement fails for that run.
                             var quryItem = " SET IDENTITY_INSERT [dbo].[VacationType] ON INSERT INTO dbo.VacationType  (VacationCode ,Name ,Arabic_Name ,Abbreviation,discount,BandCode,AnnalLessenDue,DayoffLessenDue,HolidayLessenDue,ByRequest,MYColor,Closed,FinanceEffect,ConnectWithBus,DeductH,TransportationAllowance,VacationCollectCode,HidInDiscrepancy,Present,RequestSystem,HidinAttendanceSystem,OutofHolidayPayment,AutomaticPenalty,ExceptionDaysPerYear,HidingInLeavesView,FlexibleTimeTaken,AnnalLessenInCaseMoreDays,DayoffLessenInCaseMoreDays,HolidayLessenInCaseMoreDays,DeductThisDaysInEndOfServiceReward,DeductThisDaysInEndOfVacationBalance,VirtualWorkingHours,OutOfTotalAvailableHours,ForShowOnlyInAttendanceSystem,DropHolidayBalance,MaximumDaysConsumedPerYear,DeductionDays,HidInAttendanceSystemTemporary,WDName,OutOfImportAttendanceSheet,AccountHours,ConvertToPresentLetterInAttendanceSystem,YealyEvaluationPoint,YealyEvaluationExemption,DeductThisDaysWithPayWayByDays,TheMinimumNumberOfDaysAtATime,TheMaximumNumberOfDaysAtATime,BonusEffect,MandatoryComment,AttachedFileMandatory,FixedNumberOfDays) VALUES(@VacationCode, @Name, @Arabic_Name ,@Abbreviation,@discount,@BandCode ,@AnnalLessenDue ,@DayoffLessenDue ,@HolidayLessenDue ,@ByRequest ,@MYColor ,@Closed ,@FinanceEffect ,@ConnectWithBus ,@DeductH ,@TransportationAllowance ,@VacationCollectCode ,@HidInDiscrepancy ,@Present ,@RequestSystem ,@HidinAttendanceSystem ,@OutofHolidayPayment ,@AutomaticPenalty ,@ExceptionDaysPerYear ,@HidingInLeavesView ,@FlexibleTimeTaken ,@AnnalLessenInCaseMoreDays ,@DayoffLessenInCaseMoreDays ,@HolidayLessenInCaseMoreDays ,@DeductThisDaysInEndOfServiceReward ,@DeductThisDaysInEndOfVacationBalance ,@VirtualWorkingHours ,@OutOfTotalAvailableHours ,@ForShowOnlyInAttendanceSystem ,@DropHolidayBalance ,@MaximumDaysConsumedPerYear ,@DeductionDays ,@HidInAttendanceSystemTemporary ,@WDName ,@OutOfImportAttendanceSheet ,@AccountHours ,@ConvertToPresentLetterInAttendanceSystem ,@YealyEvaluationPoint,@YealyEvaluationExemption,@DeductThisDaysWithPayWayByDays,@TheMinimumNumberOfDaysAtATime,@TheMaximumNumberOfDaysAtATime,@BonusEffect,@MandatoryComment,@AttachedFileMandatory,@FixedNumberOfDays) SET IDENTITY_INSERT [dbo].[VacationType] OFF";
-                            var count1 = db.Execute(quryItem, item);
+                            db.Execute(quryItem, item);
                         }
                     }
                 }
@@ -533,18 +533,18 @@ namespace BLL.TransferData
             try
             {
                 // This empty list is always replaced by the query result before it is used.
-                var Insurers = new List<TimePermissionsKind>();
+                var timePermissionsKinds = new List<TimePermissionsKind>();
                 var parameters = new { mdt = getDate.Date };
                 using (IDbConnection db = new SqlConnection(SourceConnection))
                 {
-                    Insurers = db.Query<TimePermissionsKind>(
+                    timePermissionsKinds = db.Query<TimePermissionsKind>(
                            @"SELECT  *   from TimePermissionsKinds where MDT>=@mdt",
                            param: parameters
                            , buffered: true).ToList();
                 }
                 using (IDbConnection db = new SqlConnection(DestinationConnection))
                 {
-                    foreach (var item in Insurers)
+                    foreach (var item in timePermissionsKinds)
                     {
                         // ComeLateOrOutEarly serves as the match key here. If several destination
                         // rows share a value, the update below rewrites all of them.
@@ -555,12 +555,12 @@ namespace BLL.TransferData
                         if (count > 0)
                         {
                             var updateItems = @"Update dbo.TimePermissionsKinds  set Name= @Name ,Arabic_Name=@Arabic_Name   where ComeLateOrOutEarly=@ComeLateOrOutEarly";
-                            var resultitems = db.Execute(updateItems, item);
+                            db.Execute(updateItems, item);
                         }
                         else
                         {
                             var quryItem = "INSERT INTO dbo.TimePermissionsKinds  (ComeLateOrOutEarly ,Name ,Arabic_Name) VALUES(@ComeLateOrOutEarly, @Name, @Arabic_Name)";
-                            var count1 = db.Execute(quryItem, item);
+                            db.Execute(quryItem, item);
                         }
                     }
 
