@@ -28,12 +28,12 @@ namespace BLL.TransferData
                     using (IDbConnection db = new SqlConnection(SourceConnection))
                     {
                         var sql2 = @"UPDATE Employees SET MDT = @mdt";
-                        var result = db.Execute(sql2, new { mdt = getDate.Date });
+                        db.Execute(sql2, new { mdt = getDate.Date });
                     }
                     using (IDbConnection db = new SqlConnection(DestinationConnection))
                     {
                         var sql = @"UPDATE ConfigParameter SET ConfigValue = @value where [ConfigKey]=@SyncEmployeeNow ";
-                        var result = db.Execute(sql, new { value = "false", SyncEmployeeNow = "SyncEmployeeNow" });
+                        db.Execute(sql, new { value = "false", SyncEmployeeNow = "SyncEmployeeNow" });
                     }
                 }
                 var Country = ConfigurationManager.AppSettings["Country"].ToString().ToUpper();
@@ -155,7 +155,7 @@ namespace BLL.TransferData
                                         ",BankCode=@BankCode " +
                                         ",BankAccountNumber=@BankAccountNumber " +
                                         ",ProjectCode=@ProjectCode ,WorkHoures=@WorkHoures,MDT=@MDT,CityCode=@CityCode,BasicSalary=@BasicSalary,CostCenter=@CostCenter where EmployeeCode=@EmployeeCode ";
-                                    var status = db.Execute(sql, item);
+                                    db.Execute(sql, item);
                                 }
                             }
                             else
@@ -201,7 +201,7 @@ namespace BLL.TransferData
                                         ",@Org8Code,@Org9Code " +
                                         ",@BankCode,@BankAccountNumber " +
                                         ",@ProjectCode,@WorkHoures,@MDT,@CityCode,@BasicSalary,@WorkHoures,@CostCenter,@Name,@Arabic_Name)";
-                                    var status = db.Execute(sql1, item);
+                                    db.Execute(sql1, item);
                                 }
                                 // New employees always get SecurityUserEmployee rows for the
                                 // section's full-option users, even when HaveTrigger is set.
@@ -296,13 +296,13 @@ namespace BLL.TransferData
                                         if (send)
                                         {
                                             var sqlupdate = "Update dbo.SecurityUser set RandomPasswordStatus =2 where   UserName=@UserName ";
-                                            var status = db.Execute(sqlupdate, new { UserName = model.UserName });
+                                            db.Execute(sqlupdate, new { UserName = model.UserName });
 
                                         }
                                         else
                                         {
                                             var sqlupdate = "Update dbo.SecurityUser set RandomPasswordStatus =1 where   UserName=@UserName ";
-                                            var status = db.Execute(sqlupdate, new { UserName = model.UserName });
+                                            db.Execute(sqlupdate, new { UserName = model.UserName });
                                         }
                                     }
                                   
@@ -513,7 +513,7 @@ namespace BLL.TransferData
                 {
                     item2.EmployeeId = item.EmployeeCode;
                     var sqlSection = "INSERT INTO dbo.WF_EmployeeTrack  (EmployeeId,RequestTypeId,TrackId) VALUES(@EmployeeId,@RequestTypeId,@TrackId)";
-                    int value = db.Execute(sqlSection, item2);
+                    db.Execute(sqlSection, item2);
 
                 }
             }
@@ -533,7 +533,7 @@ namespace BLL.TransferData
                 {
                     item2.EmployeeId = item.EmployeeCode;
                     var sqlSection = "INSERT INTO dbo.WF_OtherEmployeeTrack  (EmployeeId,RequestTypeId,TrackId,OtherCode) VALUES(@EmployeeId,@RequestTypeId,@TrackId,@VacationCode)";
-                    int value = db.Execute(sqlSection, item2);
+                    db.Execute(sqlSection, item2);
 
                 }
             }

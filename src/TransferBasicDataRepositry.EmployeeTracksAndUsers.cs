@@ -38,7 +38,7 @@ namespace BLL.TransferData
                                                                 " (EmployeeId,RequestTypeId,TrackId,OtherCode) " +
                                                                 "VALUES" +
                                                                 "(@EmployeeId,@RequestTypeId,@TrackId,@GeneralRequestTypeCode)";
-                    var resultTrak = db.Execute(_InsertTrackQueryUpdate, track);
+                    db.Execute(_InsertTrackQueryUpdate, track);
                 }
 
 
@@ -71,7 +71,7 @@ namespace BLL.TransferData
                                                                 " (EmployeeId,RequestTypeId,TrackId,OtherCode) " +
                                                                 "VALUES" +
                                                                 "(@EmployeeId,@RequestTypeId,@TrackId,@TimePermissionCode)";
-                    var resultTrak = db.Execute(_InsertTrackQueryUpdate, track);
+                    db.Execute(_InsertTrackQueryUpdate, track);
                 }
 
 
@@ -105,7 +105,7 @@ namespace BLL.TransferData
                                                                 " (EmployeeId,RequestTypeId,TrackId,OtherCode) " +
                                                                 "VALUES" +
                                                                 "(@EmployeeId,@RequestTypeId,@TrackId,@LetterAuthenticationCode)";
-                    var resultTrak = db.Execute(_InsertTrackQueryUpdate, track);
+                    db.Execute(_InsertTrackQueryUpdate, track);
                 }
 
 
@@ -132,7 +132,7 @@ namespace BLL.TransferData
                 // its FullOption or LocationCode would now differ.
                 if (countSec == 0)
                 {
-                    var cc = new SecurityUserEmployee { SecurityUserCode = s, EmployeeCode = item.EmployeeCode, LocationCode = item.LocationCode, FullOption = SalaryItemView };
+                    var userEmployee = new SecurityUserEmployee { SecurityUserCode = s, EmployeeCode = item.EmployeeCode, LocationCode = item.LocationCode, FullOption = SalaryItemView };
                     var queryEmpSec = @"INSERT INTO dbo.SecurityUserEmployee " +
                                                             " (SecurityUserCode,EmployeeCode,LocationCode,FullOption) " +
                                                             "VALUES" +
@@ -140,7 +140,7 @@ namespace BLL.TransferData
 
 
 
-                    var resutSecEmp = db.Execute(queryEmpSec, cc);
+                    db.Execute(queryEmpSec, userEmployee);
                 }
             }
 
@@ -189,7 +189,7 @@ namespace BLL.TransferData
                                                         "TimeScheduleTypeCode=@TimeScheduleTypeCode ,ResidenceNumber=@ResidenceNumber ,ResidenceExpireDate=@ResidenceExpireDate,ResidenceExpireDateHijri=@ResidenceExpireDateHijri," +
                                                         " ResidenceJob=@ResidenceJob,ExtensionNumber=@ExtensionNumber,EMail2=@EMail2 ,LastStartDate=@LastStartDate,LastStartDateHijri=@LastStartDateHijri,DefaultShiftCode=@DefaultShiftCode ," +
                                                         "StandardNet=@StandardNet,HeHasNoRightToReceiveTheSalaryReceipt=@HeHasNoRightToReceiveTheSalaryReceipt,OutOfTimePenaltiesActions=@OutOfTimePenaltiesActions ,PassportNumber=@PassportNumber,PassportIssueDate=@PassportIssueDate,PassportExpireDate=@PassportExpireDate , SalaryPayWayCode=@SalaryPayWayCode  where EmployeeExtendCode=@EmployeeExtendCode ";
-                                var result = db.Execute(_InsertQueryUpdate, item);
+                                db.Execute(_InsertQueryUpdate, item);
 
 
                             }
@@ -205,7 +205,7 @@ namespace BLL.TransferData
 
 
 
-                                var result = db.Execute(_InserttQuery, item);
+                                db.Execute(_InserttQuery, item);
 
 
                             }
@@ -271,7 +271,7 @@ namespace BLL.TransferData
                         if (CountNotCurrent > 0)
                         {
                             var _InsertQueryUpdate = @"Update dbo.EmployeeEducationData  set UniversityCode=@UniversityCode,FacultyCode=@FacultyCode,QualificationCode=@QualificationCode,SpecializationCode=@SpecializationCode,GradeCode=@GradeCode,gradeYear=@gradeYear,EducationDescription=@EducationDescription    where EmployeeCode=@EmployeeCode ";
-                            var result = db.Execute(_InsertQueryUpdate, item);
+                            db.Execute(_InsertQueryUpdate, item);
 
 
                         }
@@ -283,7 +283,7 @@ namespace BLL.TransferData
                                                     "(@EmployeeCode,@UniversityCode,@FacultyCode,@QualificationCode,@SpecializationCode,@GradeCode,@gradeYear,@EducationDescription)";
 
 
-                            var result = db.Execute(_InsertQuery, item);
+                            db.Execute(_InsertQuery, item);
                         }
 
 
@@ -312,7 +312,6 @@ namespace BLL.TransferData
                 // The inverse of the ActivateUser filter. Inactive means HRActive!=1 for SA and
                 // Active!=1 elsewhere.
                 var extendquery = Country == "SA" ? "HRStatusCode  in (select HRStatusCode from HRStatus where HRActive!=1)" : " Active!=1";
-                CommonRepositry _common = new CommonRepositry(SourceConnection, DestinationConnection);
                 List<DAL.DestinationTransfer.Employee> LstActivateEmployee = new List<DAL.DestinationTransfer.Employee>();
                 using (IDbConnection connSource = new SqlConnection(SourceConnection))
                 {
@@ -344,7 +343,7 @@ namespace BLL.TransferData
                                            " set IsActive=@IsActive " +
                                            " where EmployeeCode=@EmployeeCode";
                             // Query still executes the UPDATE statement. It returns no rows.
-                            var result = db.Query<int>(_InsertQueryUpdate, securityUser);
+                            db.Query<int>(_InsertQueryUpdate, securityUser);
 
 
                         }
@@ -369,7 +368,6 @@ namespace BLL.TransferData
             {
                 var Country = System.Configuration.ConfigurationManager.AppSettings["Country"].ToString().ToUpper();
                 var extendquery = Country == "SA" ? "HRStatusCode  in (select HRStatusCode from HRStatus where HRActive=1)" : " Active=1";
-                CommonRepositry _common = new CommonRepositry(SourceConnection, DestinationConnection);
                 List<DAL.DestinationTransfer.Employee> LstActivateEmployee = new List<DAL.DestinationTransfer.Employee>();
                 using (IDbConnection connSource = new SqlConnection(SourceConnection))
                 {
@@ -398,7 +396,7 @@ namespace BLL.TransferData
                                            "update dbo.SecurityUser " +
                                            " set IsActive=@IsActive " +
                                            " where EmployeeCode=@EmployeeCode";
-                            var result = db.Query<int>(_InsertQueryUpdate, securityUser);
+                            db.Query<int>(_InsertQueryUpdate, securityUser);
 
 
                         }
@@ -466,7 +464,7 @@ namespace BLL.TransferData
                                                 " (SecurityUserCode,SectionCode,LocationCode) " +
                                                 "VALUES" +
                                                 "(@SecurityUserCode,@SectionCode,@MandatoryLocation) ";
-                                var InstallApps = db.Query<int>(_InsertQuery, item);
+                                db.Query<int>(_InsertQuery, item);
 
 
 
@@ -547,7 +545,7 @@ namespace BLL.TransferData
                                                 " (SecurityUserCode,AuthorityCode) " +
                                                 "VALUES" +
                                                 "(@SecurityUserCode,@AuthorityCode) ";
-                                var InstallApps = db.Query<int>(_InsertQuery, new { SecurityUserCode = item.SecurityUserCode, AuthorityCode = item.AuthorityCode });
+                                db.Query<int>(_InsertQuery, new { SecurityUserCode = item.SecurityUserCode, AuthorityCode = item.AuthorityCode });
 
 
 
@@ -585,15 +583,14 @@ namespace BLL.TransferData
             try
             {
                 var Country = System.Configuration.ConfigurationManager.AppSettings["Country"].ToString().ToUpper();
-                CommonRepositry _common = new CommonRepositry(SourceConnection, DestinationConnection);
                 List<DAL.DestinationTransfer.Employee> LstDestinationEmployee = new List<DAL.DestinationTransfer.Employee>();
-                // Despite its name, this connection points at the destination. The method lists
+                // This connection points at the destination. The method lists
                 // every destination employee, then looks each one up in the source.
-                using (IDbConnection connSource = new SqlConnection(DestinationConnection))
+                using (IDbConnection connDestination = new SqlConnection(DestinationConnection))
                 {
                     string query = @"SELECT  EmployeeCode  " +
                 "FROM dbo.Employees ";
-                    LstDestinationEmployee = connSource.Query<DAL.DestinationTransfer.Employee>(query).ToList();
+                    LstDestinationEmployee = connDestination.Query<DAL.DestinationTransfer.Employee>(query).ToList();
                 }
 
 
@@ -617,7 +614,7 @@ namespace BLL.TransferData
                             {
                                 // This nested connection also targets the destination, where the
                                 // deletes happen.
-                                using (IDbConnection dbsource = new SqlConnection(DestinationConnection))
+                                using (IDbConnection dbDestination = new SqlConnection(DestinationConnection))
                                 {
                                     // The connection is created before this scope but not opened.
                                     // Dapper opens it per call, so every delete enlists in the
@@ -632,11 +629,11 @@ namespace BLL.TransferData
                                         // last. Keep that order when adding tables.
                                         var queryDeleteWF_EmployeeTrack = @"Delete from dbo.WF_EmployeeTrack where EmployeeId=@EmployeeCode";
 
-                                        var DeleteWF_EmployeeTrack = dbsource.Execute(queryDeleteWF_EmployeeTrack, new { EmployeeCode = item.EmployeeCode });
+                                        dbDestination.Execute(queryDeleteWF_EmployeeTrack, new { EmployeeCode = item.EmployeeCode });
 
                                         var queryWF_OtherEmployeeTrack = @"Delete from dbo.WF_OtherEmployeeTrack where EmployeeId=@EmployeeCode";
 
-                                        var WF_OtherEmployeeTrack = dbsource.Execute(queryWF_OtherEmployeeTrack, new { EmployeeCode = item.EmployeeCode });
+                                        dbDestination.Execute(queryWF_OtherEmployeeTrack, new { EmployeeCode = item.EmployeeCode });
 
 
 
@@ -647,47 +644,47 @@ namespace BLL.TransferData
                                         // deletes are keyed on it. If the employee has no user,
                                         // FirstOrDefault yields 0 and those two deletes run with
                                         // 0.
-                                        var SecurityUserCode = dbsource.Query<int>(GetSecurityUserCodebyEmpFunquery, new { Code = item.EmployeeCode }).FirstOrDefault();
+                                        var SecurityUserCode = dbDestination.Query<int>(GetSecurityUserCodebyEmpFunquery, new { Code = item.EmployeeCode }).FirstOrDefault();
 
 
                                         var queryDeleteSecurityUserLocation = @"Delete from dbo.SecurityUserLocation where SecurityUserCode=@SecurityUserCode";
 
-                                        var deleteSecurityUserLocation = dbsource.Execute(queryDeleteSecurityUserLocation, new { SecurityUserCode = SecurityUserCode });
+                                        dbDestination.Execute(queryDeleteSecurityUserLocation, new { SecurityUserCode = SecurityUserCode });
 
 
                                         var queryDeleteSecurityUserFavoriteMenu = @"Delete from dbo.SecurityUserFavoriteMenu where SecurityUserCode=@SecurityUserCode";
 
-                                        var deleteSecurityUserFavoriteMenu = dbsource.Execute(queryDeleteSecurityUserFavoriteMenu, new { SecurityUserCode = SecurityUserCode });
+                                        dbDestination.Execute(queryDeleteSecurityUserFavoriteMenu, new { SecurityUserCode = SecurityUserCode });
 
 
 
                                         var queryDeleteSecurityUser = @"Delete from dbo.SecurityUser where EmployeeCode=@EmployeeCode";
 
-                                        var deletSecurityUser = dbsource.Execute(queryDeleteSecurityUser, new { EmployeeCode = item.EmployeeCode });
+                                        dbDestination.Execute(queryDeleteSecurityUser, new { EmployeeCode = item.EmployeeCode });
 
 
 
 
                                         var queryDeleteSecurityUserEemployee = @"Delete from dbo.SecurityUserEmployee where EmployeeCode=@EmployeeCode";
 
-                                        var deleteSecurityUserEmployee = dbsource.Execute(queryDeleteSecurityUserEemployee, new { EmployeeCode = item.EmployeeCode });
+                                        dbDestination.Execute(queryDeleteSecurityUserEemployee, new { EmployeeCode = item.EmployeeCode });
 
 
 
 
                                         var queryDeleteEmployeeEducationData = @"Delete from dbo.EmployeeEducationData where EmployeeCode=@EmployeeCode";
 
-                                        var deleteEmployeeEducationData = dbsource.Execute(queryDeleteEmployeeEducationData, new { EmployeeCode = item.EmployeeCode });
+                                        dbDestination.Execute(queryDeleteEmployeeEducationData, new { EmployeeCode = item.EmployeeCode });
 
 
                                         var queryDeleteEmployeesExtend = @"Delete from dbo.EmployeesExtend where EmployeeExtendCode=@EmployeeCode";
 
-                                        var deleteEmployeesExtend = dbsource.Execute(queryDeleteEmployeesExtend, new { EmployeeCode = item.EmployeeCode });
+                                        dbDestination.Execute(queryDeleteEmployeesExtend, new { EmployeeCode = item.EmployeeCode });
 
 
                                         var queryDeleteEmployees = @"Delete from dbo.Employees where EmployeeCode=@EmployeeCode";
 
-                                        var deleteEmployees = dbsource.Execute(queryDeleteEmployees, new { EmployeeCode = item.EmployeeCode });
+                                        dbDestination.Execute(queryDeleteEmployees, new { EmployeeCode = item.EmployeeCode });
                                         scope.Complete();
 
                                     }

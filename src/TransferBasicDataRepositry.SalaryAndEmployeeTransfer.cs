@@ -46,9 +46,9 @@ namespace BLL.TransferData
                             }).Count();
                             if (row > 0)
                             {
-                                string updateOfficial = "Update dbo.LeaveTransaction  set  EmployeeCode=@EmployeeCode,VacationCode=@VacationCode,FromDate=@FromDate,ToDate=@ToDate,FromDateHijri=@FromDateHijri,ToDateHijri=@ToDateHijri,Comment=@Comment,DaysCount=@DaysCount,AddBy=@AddBy,AddDate=@AddDate,LastChangeBy=@LastChangeBy,ChangeDate=@ChangeDate,VacationRequestSerial=@VacationRequestSerial,MainType=@MainType,[Return]=@Return,RequiredReturnNotification=@RequiredReturnNotification,FCClosed=@FCClosed,VacationStatusCode=@VacationStatusCode    where EmployeeCode=@EmployeeCode and FromDate=@FromDate ";
+                                string updateLeaveTransaction = "Update dbo.LeaveTransaction  set  EmployeeCode=@EmployeeCode,VacationCode=@VacationCode,FromDate=@FromDate,ToDate=@ToDate,FromDateHijri=@FromDateHijri,ToDateHijri=@ToDateHijri,Comment=@Comment,DaysCount=@DaysCount,AddBy=@AddBy,AddDate=@AddDate,LastChangeBy=@LastChangeBy,ChangeDate=@ChangeDate,VacationRequestSerial=@VacationRequestSerial,MainType=@MainType,[Return]=@Return,RequiredReturnNotification=@RequiredReturnNotification,FCClosed=@FCClosed,VacationStatusCode=@VacationStatusCode    where EmployeeCode=@EmployeeCode and FromDate=@FromDate ";
 
-                                var result = db.Execute(updateOfficial, LeaveTransaction);
+                                db.Execute(updateLeaveTransaction, LeaveTransaction);
                             }
                             else
                             {
@@ -56,9 +56,9 @@ namespace BLL.TransferData
                                 // destination; db here is the source connection.
                                 using (IDbConnection dbb = new SqlConnection(DestinationConnection))
                                 {
-                                    string deleteOfficial = "delete from dbo.LeaveTransaction where EmployeeCode=@EmployeeCode and Serial=@Serial";
+                                    string deleteLeaveTransaction = "delete from dbo.LeaveTransaction where EmployeeCode=@EmployeeCode and Serial=@Serial";
 
-                                    var result = dbb.Execute(deleteOfficial, LeaveTransaction);
+                                    dbb.Execute(deleteLeaveTransaction, LeaveTransaction);
                                 }
 
                             }
@@ -105,16 +105,16 @@ namespace BLL.TransferData
                         }).Count();
                         if (row > 0)
                         {
-                            string updateOfficial = "Update dbo.SaveAirTicket  set  MonthNumber=@MonthNumber,AdultTakenCount=@AdultTakenCount,AdultCloseCount=@AdultCloseCount,ChildTakenCount=@ChildTakenCount,ChildCloseCount=@ChildCloseCount,InfantTakenCount=@InfantTakenCount,InfantCloseCount=@InfantCloseCount,AdultCloseAmount=@AdultCloseAmount,ChildCloseAmount=@ChildCloseAmount,InfantCloseAmount=@InfantCloseAmount    where EmployeeCode=@EmployeeCode and PYear=@PYear and Period=@Period";
+                            string updateSaveAirTicket = "Update dbo.SaveAirTicket  set  MonthNumber=@MonthNumber,AdultTakenCount=@AdultTakenCount,AdultCloseCount=@AdultCloseCount,ChildTakenCount=@ChildTakenCount,ChildCloseCount=@ChildCloseCount,InfantTakenCount=@InfantTakenCount,InfantCloseCount=@InfantCloseCount,AdultCloseAmount=@AdultCloseAmount,ChildCloseAmount=@ChildCloseAmount,InfantCloseAmount=@InfantCloseAmount    where EmployeeCode=@EmployeeCode and PYear=@PYear and Period=@Period";
 
-                            var result = db.Execute(updateOfficial, SaveAirTicket);
+                            db.Execute(updateSaveAirTicket, SaveAirTicket);
                         }
                         else
                         {
 
-                            string insertOfficial = "INSERT INTO dbo.SaveAirTicket  (MonthNumber,EmployeeCode,PYear,Period,AdultTakenCount,AdultCloseCount,ChildTakenCount,ChildCloseCount,InfantTakenCount,InfantCloseCount,AdultCloseAmount,ChildCloseAmount,InfantCloseAmount ) VALUES(@MonthNumber,@EmployeeCode,@PYear,@Period,@AdultTakenCount,@AdultCloseCount,@ChildTakenCount,@ChildCloseCount,@InfantTakenCount,@InfantCloseCount,@AdultCloseAmount,@ChildCloseAmount,@InfantCloseAmount)";
+                            string insertSaveAirTicket = "INSERT INTO dbo.SaveAirTicket  (MonthNumber,EmployeeCode,PYear,Period,AdultTakenCount,AdultCloseCount,ChildTakenCount,ChildCloseCount,InfantTakenCount,InfantCloseCount,AdultCloseAmount,ChildCloseAmount,InfantCloseAmount ) VALUES(@MonthNumber,@EmployeeCode,@PYear,@Period,@AdultTakenCount,@AdultCloseCount,@ChildTakenCount,@ChildCloseCount,@InfantTakenCount,@InfantCloseCount,@AdultCloseAmount,@ChildCloseAmount,@InfantCloseAmount)";
 
-                            var result = db.Execute(insertOfficial, SaveAirTicket);
+                            db.Execute(insertSaveAirTicket, SaveAirTicket);
 
 
                         }
@@ -176,11 +176,11 @@ namespace BLL.TransferData
                                                     ",SpecialCostCenter = @SpecialCostCenter where EmployeeCode=@EmployeeCode and BandCode=@BandCode";
 
 
-                                var result = db.Execute(UPSalary_Details, Salary_Details);
+                                db.Execute(UPSalary_Details, Salary_Details);
                             }
                             else
                             {
-                                string insertOfficial = "INSERT INTO dbo.Salary_Details  " +
+                                string insertSalaryDetails = "INSERT INTO dbo.Salary_Details  " +
                                     "([EmployeeCode],[BandCode],[Amount],[CurrencyCode],[CurrencyAmount]," +
                                     "[AmountAcc],[CurrencyAmountAcc],[TempChangeValue],[ArabicAmount]," +
                                     "[CalculateNumber],[EnglishAmount],[SpecialCostCenter]) " +
@@ -189,7 +189,7 @@ namespace BLL.TransferData
                                     "@CalculateNumber,@EnglishAmount,@SpecialCostCenter)";
 
 
-                                var result = db.Execute(insertOfficial, Salary_Details);
+                                db.Execute(insertSalaryDetails, Salary_Details);
 
                             }
                         }
@@ -249,10 +249,10 @@ namespace BLL.TransferData
                                 // source connection used for the existence check.
                                 using (IDbConnection dbb = new SqlConnection(DestinationConnection))
                                 {
-                                    string insertOfficial = "delete from dbo.Salary_Details where EmployeeCode=@EmployeeCode and BandCode=@BandCode";
+                                    string deleteSalaryDetails = "delete from dbo.Salary_Details where EmployeeCode=@EmployeeCode and BandCode=@BandCode";
 
 
-                                    var result = dbb.Execute(insertOfficial, Salary_Details);
+                                    dbb.Execute(deleteSalaryDetails, Salary_Details);
                                 }
 
 
@@ -313,7 +313,7 @@ namespace BLL.TransferData
 
 
 
-                                var Promotions = "Update dbo.Promotions  set EmployeeCode=@EmployeeCode " +
+                                var updatePromotion = "Update dbo.Promotions  set EmployeeCode=@EmployeeCode " +
                                     ",PromotionReasonCode=@PromotionReasonCode " +
                                     ",PromotionDate=@PromotionDate " +
                                     ",OldSalary=@OldSalary " +
@@ -368,14 +368,14 @@ namespace BLL.TransferData
                                     " ";
 
 
-                                var result = db.Execute(Promotions, Pormotion);
+                                db.Execute(updatePromotion, Pormotion);
                             }
                             else
                             {
                                 // Serial is inserted explicitly so destination rows keep the
                                 // source key. The destination Serial column must accept explicit
                                 // values for this to succeed.
-                                string insertOfficial = "INSERT INTO dbo.Promotions  (Serial,EmployeeCode," +
+                                string insertPromotion = "INSERT INTO dbo.Promotions  (Serial,EmployeeCode," +
                                     "PromotionReasonCode,PromotionDate,OldSalary,NewSalary" +
                                     ",Oldguest,OldSection,OldPosition,OldLevel" +
                                     ",Newguest,NewSection,NewPosition,NewLevel" +
@@ -395,7 +395,7 @@ namespace BLL.TransferData
                                     ",@PromotionDateHijri,@RecordAddBy,@RecordAddDate,@RecordLastChangeBy,@RecordChangeDate,@Comment,@OldProjectCode,@NewProjectCode,@OldEmployeeGradeCode,@NewEmployeeGradeCode,@ChangeTypeCode,@LocationApprovedProgressNumber,@LocationApproved,@DepartmentalProgressNumber,@DepartmentalApproved,@SalaryApproved,@IndemnityAmount,@VacationsAmount,@BAnnual,@BDayOff,@BHolidays,@MDT )";
 
 
-                                var result = db.Execute(insertOfficial, Pormotion);
+                                db.Execute(insertPromotion, Pormotion);
 
 
                             }
@@ -517,7 +517,7 @@ namespace BLL.TransferData
 
                                 // The user name is the employee code as text, so 1050 gives
                                 // "1050". The password is the DefualtPassword config value.
-                                var UPSecurityUser = new SecurityUser()
+                                var securityUser = new SecurityUser()
                                 {
                                     UserName = Emp.EmployeeCode.ToString(),
                                     Password = co.GetConfigValue("DefualtPassword"),
@@ -536,14 +536,14 @@ namespace BLL.TransferData
                                 // The identity select runs in the same batch so SCOPE_IDENTITY
                                 // returns this insert's SecurityUserCode. Single() expects exactly
                                 // one row back.
-                                var result = "INSERT INTO dbo.SecurityUser  " +
+                                var sql = "INSERT INTO dbo.SecurityUser  " +
                                     "(UserName,Password,IsActive,EmployeeCode,IsAdmin,Lang,Skin,Arabic_Name,Name " +
                                     ",SecurityGroupCode,IsEditable,RecieveEmailNotifications) " +
                                     $"VALUES(@UserName,@Password,@IsActive,@EmployeeCode,@IsAdmin,@Lang,@Skin,@Arabic_Name,@Name,@SecurityGroupCode," +
                                     $"@IsEditable,@RecieveEmailNotifications);\r\n                                " +
                                     $"SELECT CAST(SCOPE_IDENTITY() as int)";
 
-                                int SecurityUserCode = db.Query<int>(result, UPSecurityUser).Single();
+                                int SecurityUserCode = db.Query<int>(sql, securityUser).Single();
 
                                 // The new SecurityUserCode is needed here so the location is
                                 // linked to the account just created.
