@@ -106,7 +106,7 @@ namespace BLL.TransferData
                                         var newid = dbsource.Query<int>("SELECT  isnull(Max(Serial),0) from dbo.FixedTransaction ").FirstOrDefault();
                                         transactions.Serial = newid + 1;
                                         string strInsert = "INSERT INTO dbo.FixedTransaction           (Serial,EmployeeCode,Amount,BandCode,PayWay,Comment,AddBy,CalculateType,SpecialCostCenter,MDT,CurrencyCode) VALUES(@Serial,@EmployeeCode,@Amount,@BandCode,@PayWay,@Comment,@AddBy,@CalculateType,@SpecialCostCenter,@MDT,@CurrencyCode)";
-                                        int res1 = dbsource.Execute(strInsert, transactions);
+                                        dbsource.Execute(strInsert, transactions);
                                     }
                                 }
                                 else
@@ -136,7 +136,7 @@ namespace BLL.TransferData
                                             // LinkType is written as the literal 164 on every web
                                             // row.
                                             string strInsert = "INSERT INTO dbo.WebTransactions        (Serial,EmployeeCode,PYear,Period,Amount,BandCode,PayWay,LinkSerial,TransactionDate,Comment,AddBy,CalculateType,MDT,WebLinkSerial,SpecialCostCenter,CalculateNumber,LinkType,CurrencyCode,CurrencyAmount) VALUES(@Serial,@EmployeeCode,@PYear,@Period,@Amount,@BandCode,@PayWay,@LinkSerial,@TransactionDate,@Comment,@AddBy,@CalculateType,@MDT,@WebLinkSerial,@SpecialCostCenter,@CalculateNumber,164,@CurrencyCode,@CurrencyAmount)";
-                                            int res0 = dbsource.Execute(strInsert, transactions);
+                                            dbsource.Execute(strInsert, transactions);
                                         }
                                     }
                                     else
@@ -150,7 +150,7 @@ namespace BLL.TransferData
                                             transactions.Serial = newid + 1;
                                             // Regular rows always get LinkSerial 0.
                                             string strInsert = "INSERT INTO dbo.Transactions           (Serial,EmployeeCode,PYear,Period,Amount,BandCode,PayWay,WebLinkSerial,TransactionDate,Comment,AddBy,CalculateType,MDT,CalculateNumber,LinkSerial,CurrencyCode,CurrencyAmount) VALUES(@Serial,@EmployeeCode,@PYear,@Period,@Amount,@BandCode,@PayWay,@WebLinkSerial,@TransactionDate,@Comment,@AddBy,@CalculateType,@MDT,@CalculateNumber,0,@CurrencyCode,@CurrencyAmount)";
-                                            int res1 = dbsource.Execute(strInsert, transactions);
+                                            dbsource.Execute(strInsert, transactions);
                                         }
                                     }
                                 }
@@ -177,10 +177,10 @@ namespace BLL.TransferData
         /// </summary>
         void UpdateSynced(int requestId)
         {
-            using (IDbConnection dbsource = new SqlConnection(DestinationConnection))
+            using (IDbConnection dbDestination = new SqlConnection(DestinationConnection))
             {
-                string strSonIds = "update  WF_MasterRequests set  IsSynced =1 where   MasterRequestCode=@requestId";
-                int res = dbsource.Execute(strSonIds, new { requestId });
+                string strUpdate = "update  WF_MasterRequests set  IsSynced =1 where   MasterRequestCode=@requestId";
+                dbDestination.Execute(strUpdate, new { requestId });
 
             }
         }
@@ -229,7 +229,7 @@ namespace BLL.TransferData
                     MainType = s.MainType.Value,
                     UnitNumber = s.UnitNumber.Value,
                 }).ToList();
-                using (IDbConnection dbsource = new SqlConnection(DestinationConnection))
+                using (IDbConnection dbDestination = new SqlConnection(DestinationConnection))
                 {
                     foreach (var wfVacationRequest in wfVacationRequests)
                     {
@@ -248,7 +248,7 @@ namespace BLL.TransferData
                         // than on the payroll serial. Every workflow row with those values is
                         // updated.
                         string strUpdate = @"UPDATE WF_VacationRequest SET HRApproval = @HRApproval,HRApprovalDate = @HRApprovalDate,HRApprovalComment = @HRApprovalComment,HRApprovalDateHijri = @HRApprovalDateHijri,DepartmentApproval=@DepartmentApproval where FromDate=@FromDate and ToDate=@ToDate and EmployeeId=@EmployeeId and VacationTypeId=@VacationTypeId and MainType=@MainType and UnitNumber=@UnitNumber";
-                        int res = dbsource.Execute(strUpdate, wfVacationRequest);
+                        int res = dbDestination.Execute(strUpdate, wfVacationRequest);
                         if (res == 1)
                         {
 
@@ -285,7 +285,7 @@ namespace BLL.TransferData
                     TimeTo = TimeSpan.Parse(s.TimeTo)
 
                 }).ToList();
-                using (IDbConnection dbsource = new SqlConnection(DestinationConnection))
+                using (IDbConnection dbDestination = new SqlConnection(DestinationConnection))
                 {
                     foreach (var wfPermissionRequest in wfPermissionRequests)
                     {
@@ -300,7 +300,7 @@ namespace BLL.TransferData
                         // Permission rows are matched on employee, date and the exact From/To
                         // times.
                         string strUpdate = @"UPDATE WF_PermissionRequest SET HRApproval = @HRApproval,HRApprovalDate = @HRApprovalDate,HRApprovalComment = @HRApprovalComment,DepartmentApproval=@DepartmentApproval where EmployeeId=@EmployeeId and PermissionsDate=@PermissionsDate and TimeFrom=@TimeFrom and TimeTo=@TimeTo";
-                        int res = dbsource.Execute(strUpdate, wfPermissionRequest);
+                        dbDestination.Execute(strUpdate, wfPermissionRequest);
 
                     }
 
@@ -331,7 +331,7 @@ namespace BLL.TransferData
                     HRApprovalComment = s.Approved2Comment
 
                 }).ToList();
-                using (IDbConnection dbsource = new SqlConnection(DestinationConnection))
+                using (IDbConnection dbDestination = new SqlConnection(DestinationConnection))
                 {
                     foreach (var wfOverTimeRequest in wfOverTimeRequests)
                     {
@@ -345,7 +345,7 @@ namespace BLL.TransferData
                         }
                         // Overtime rows are matched directly on the payroll serial.
                         string strUpdate = @"UPDATE WF_OverTimeRequest SET HRApproval = @HRApproval,HRApprovalDate = @HRApprovalDate,HRApprovalComment = @HRApprovalComment,DepartmentApproval=@DepartmentApproval where OverTimeRequestId=@OverTimeRequestId";
-                        int res = dbsource.Execute(strUpdate, wfOverTimeRequest);
+                        dbDestination.Execute(strUpdate, wfOverTimeRequest);
 
                     }
 
@@ -381,18 +381,18 @@ namespace BLL.TransferData
             {
                 getBanks = dbsource.Query<Bank>("SELECT  BankCode ,Name  ,Arabic_Name,BankNet,StringNet,AccountNumber,CompanyCode,CurrencyCode,Stop,NetSalariesAccount  from Banks where MDT>=@mdt", new { mdt = getDate.Date }).ToList();
             }
-            using (IDbConnection dbsource = new SqlConnection(DestinationConnection))
+            using (IDbConnection dbDestination = new SqlConnection(DestinationConnection))
             {
 
                 foreach (var getBank in getBanks)
                 {
                     // Banks changed since the day of getDate are upserted by BankCode. An existing
                     // code is updated and a new one is inserted.
-                    var banksId = dbsource.Query<int>("SELECT  BankCode from dbo.Banks where BankCode=@code", new { code = getBank.BankCode }).Count();
+                    var banksId = dbDestination.Query<int>("SELECT  BankCode from dbo.Banks where BankCode=@code", new { code = getBank.BankCode }).Count();
                     if (banksId > 0)
                     {
                         string strUpdate = @"Update dbo.Banks  set Name= @Name ,Arabic_Name=@Arabic_Name ,BankNet=@BankNet,StringNet=@StringNet,AccountNumber=@AccountNumber,CompanyCode=@CompanyCode,CurrencyCode=@CurrencyCode,Stop=@Stop,NetSalariesAccount=@NetSalariesAccount  where BankCode=@BankCode";
-                        int res = dbsource.Execute(strUpdate, getBank);
+                        dbDestination.Execute(strUpdate, getBank);
                     }
                     else
                     {
@@ -403,7 +403,7 @@ namespace BLL.TransferData
                         string strInsert = "SET IDENTITY_INSERT [dbo].[Banks] ON " +
                         "INSERT INTO dbo.Banks  (BankCode ,Name ,Arabic_Name,BankNet,StringNet,AccountNumber,CompanyCode,CurrencyCode,Stop,NetSalariesAccount ) VALUES(@BankCode, @Name, @Arabic_Name,@BankNet,@StringNet,@AccountNumber,@CompanyCode,@CurrencyCode,@Stop,@NetSalariesAccount ) " +
                         "SET IDENTITY_INSERT [dbo].[Banks] OFF";
-                        int res = dbsource.Execute(strInsert, getBank);
+                        dbDestination.Execute(strInsert, getBank);
                     }
                 }
             }

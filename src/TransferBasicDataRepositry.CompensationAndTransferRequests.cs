@@ -45,7 +45,7 @@ namespace BLL.TransferData
             {
                 string sqlcmdtrans = "INSERT INTO dbo.VacationSpecialBalance           (Serial,EmployeeCode,PYear,Period,Balance,VacationCollectCode,VacationEffectCode,SpecialDate,TType,Reason,AddBy,MDT,WebRequestType,WebRequestId) VALUES(@Serial,@EmployeeCode,@PYear,@Period,@Balance,@VacationCollectCode,@VacationEffectCode,@SpecialDate,24,@Reason,@AddBy,@MDT,@WebRequestType,@WebRequestId)";
 
-                var resulttrans = db.Execute(sqlcmdtrans, vacationSpecialBalance);
+                db.Execute(sqlcmdtrans, vacationSpecialBalance);
 
             }
         }
@@ -107,7 +107,7 @@ namespace BLL.TransferData
                     // instead.
                     string sqlcmdtrans = "INSERT INTO dbo.WebTransactions        (Serial,EmployeeCode,PYear,Period,Amount,BandCode,PayWay,LinkSerial,TransactionDate,Comment,AddBy,CalculateType,MDT,WebLinkSerial,SpecialCostCenter,CalculateNumber,LinkType) VALUES(@Serial,@EmployeeCode,@PYear,@Period,@Amount,@BandCode,@PayWay,@LinkSerial,@TransactionDate,@Comment,@AddBy,@CalculateType,@MDT,@WebLinkSerial,@SpecialCostCenter,@CalculateNumber,162)";
 
-                    var resulttrans = db.Execute(sqlcmdtrans, Transaction);
+                    db.Execute(sqlcmdtrans, Transaction);
 
                 }
             }
@@ -120,7 +120,7 @@ namespace BLL.TransferData
                 {
                     string sqlcmdtrans = "INSERT INTO dbo.Transactions           (Serial,EmployeeCode,PYear,Period,Amount,BandCode,PayWay,WebLinkSerial,TransactionDate,Comment,AddBy,CalculateType,MDT,SpecialCostCenter,LinkSerial,CalculateNumber) VALUES(@Serial,@EmployeeCode,@PYear,@Period,@Amount,@BandCode,@PayWay,@WebLinkSerial,@TransactionDate,@Comment,@AddBy,@CalculateType,@MDT,@SpecialCostCenter,0,@CalculateNumber)";
 
-                    var resulttrans = db.Execute(sqlcmdtrans, Transaction);
+                    db.Execute(sqlcmdtrans, Transaction);
                 }
             }
         }
@@ -172,7 +172,7 @@ namespace BLL.TransferData
                 {
                     string sqlcmdtrans = "INSERT INTO dbo.WebTransactions        (Serial,EmployeeCode,PYear,Period,Amount,BandCode,PayWay,LinkSerial,TransactionDate,Comment,AddBy,CalculateType,MDT,WebLinkSerial,SpecialCostCenter,CalculateNumber,LinkType) VALUES(@Serial,@EmployeeCode,@PYear,@Period,@Amount,@BandCode,@PayWay,@LinkSerial,@TransactionDate,@Comment,@AddBy,@CalculateType,@MDT,@WebLinkSerial,@SpecialCostCenter,@CalculateNumber,162)";
 
-                    var resulttrans = db.Execute(sqlcmdtrans, Transaction);
+                    db.Execute(sqlcmdtrans, Transaction);
 
                 }
             }
@@ -185,7 +185,7 @@ namespace BLL.TransferData
                 {
                     string sqlcmdtrans = "INSERT INTO dbo.Transactions           (Serial,EmployeeCode,PYear,Period,Amount,BandCode,PayWay,WebLinkSerial,TransactionDate,Comment,AddBy,CalculateType,MDT,SpecialCostCenter,LinkSerial) VALUES(@Serial,@EmployeeCode,@PYear,@Period,@Amount,@BandCode,@PayWay,@WebLinkSerial,@TransactionDate,@Comment,@AddBy,@CalculateType,@MDT,@SpecialCostCenter,0)";
 
-                    var resulttrans = db.Execute(sqlcmdtrans, Transaction);
+                    db.Execute(sqlcmdtrans, Transaction);
                 }
             }
         }
@@ -253,10 +253,10 @@ namespace BLL.TransferData
                     }
                     foreach (var item in promotions)
                     {
-                        int MasterRequestCode = 25;
+                        int requestTypeCode = 25;
                         // Prefixes the request code with the request type padded to two digits,
                         // e.g. code 1234 gives 251234.
-                        item.WebLinkSerial =Convert.ToDecimal(MasterRequestCode.ToString("00") + item.PromotionRequestCode.ToString());
+                        item.WebLinkSerial =Convert.ToDecimal(requestTypeCode.ToString("00") + item.PromotionRequestCode.ToString());
                         item.MDT = DateTime.Now;
                         // One scope per request covers the Promotions insert, the Employees update
                         // and the IsSynced update. The IsSynced update runs on a different
@@ -278,7 +278,7 @@ namespace BLL.TransferData
                                 int serialD = connectionSystem.Query<int>(@"SELECT isnull(max(Serial),0) from dbo.Promotions").FirstOrDefault();
                                 item.Serial = serialD + 1;
                                 string sqlcmd = "INSERT INTO dbo.Promotions           (Serial,EmployeeCode,PromotionDate,OldSection,OldPosition,NewSection,NewPosition,Closed,PromotionDateHijri,MDT,OldCostCenter,OldGeneralTypeCode,NewCostCenter,NewGeneralTypeCode,NewLocation,OldLocation,NewLevel,OldLevel,PromotionReasonCode,WebLinkSerial,SystemType ) VALUES(@Serial,@EmployeeCode,@PromotionDate,@OldSection,@OldPosition,@NewSection,@NewPosition,0,@PromotionDateHijri,@MDT,@OldCostCenter,@OldGeneralType,@NewCostCenter,@NewGeneralType,@NewLocation,@OldLocation,@NewLevel,@OldLevel,@PromotionReasonCode,@WebLinkSerial,1) ";
-                                int resultupdateSalaryRecord = connectionSystem.Execute(sqlcmd, item);
+                                connectionSystem.Execute(sqlcmd, item);
                                 // Walks up the hierarchy from the new division: Divisions gives
                                 // Org4, Org4 gives Org5, and so on up to Org9. The walk stops at
                                 // the first empty parent, so the higher levels stay empty on the
@@ -316,7 +316,7 @@ namespace BLL.TransferData
                                     using (IDbConnection connection = new SqlConnection(DestinationConnection))
                                     {
                                         string sqlIsSync = "update  WF_MasterRequests set  IsSynced =1 where   MasterRequestCode=@PromotionRequestCode";
-                                        var resultSync =connection.Execute(sqlIsSync,item);
+                                        connection.Execute(sqlIsSync,item);
 
                                     }
                                 }

@@ -29,14 +29,14 @@ namespace BLL.TransferData
                 // The web rows are not marked closed here, so the same requests are read again
                 // every run; the existence check on EmployeeCode and TicketFromDate is what stops
                 // duplicates.
-                List<AirTicketRequest> lstHRNotification;
+                List<AirTicketRequest> airTicketRequests;
                 using (System.Data.IDbConnection db = new System.Data.SqlClient.SqlConnection(DestinationConnection))
                 {
                     // The IsSelected test in WHERE drops requests with no selected offer, so the
                     // left join behaves as an inner join. A request with several selected offers
                     // yields several rows.
-                    lstHRNotification = db.Query<AirTicketRequest>("SELECT WF_AirTicketRequest.AirTicketRequestCode,EmployeeCode,TicketFromDate,TicketFromDateHijri,TicketToDate,TicketToDateHijri,Comment,TrackCode,DepartmentApproval,CancelRequestNumber,CreatedBy,CreationDate,CreationDateHijri,Closed,PYear,Period,MainType,ModifiedBy,ModificationDate,ModificationDateHijri,AirTicketConditionCode,GoingAirlineCode,BackAirlineCode,AdultsCount,ChildrensCount,InfantsCount,IsVoucher,AmountBalance,AmountAgreement,PaymentPeriod,PaymentYear,WF_AirTicketOffer.GoingFromDate,WF_AirTicketOffer.GoingFromDateHijri,WF_AirTicketOffer.GoingToDate,WF_AirTicketOffer.GoingToDateHijri,WF_AirTicketOffer.BackFromDate,WF_AirTicketOffer.BackFromDateHijri,WF_AirTicketOffer.BackToDate,WF_AirTicketOffer.BackToDateHijri,WF_AirTicketOffer.AirlinesCompanyCode,WF_AirTicketOffer.AdultPrice,WF_AirTicketOffer.ChildPrice,WF_AirTicketOffer.InfantPrice FROM dbo.WF_AirTicketRequest left join WF_AirTicketOffer on WF_AirTicketOffer.AirTicketRequestCode=WF_AirTicketRequest.AirTicketRequestCode   where  DepartmentApproval=1 and WF_AirTicketOffer.IsSelected=1  and  (Closed is null or Closed=0)").ToList();
-                    foreach (var item in lstHRNotification)
+                    airTicketRequests = db.Query<AirTicketRequest>("SELECT WF_AirTicketRequest.AirTicketRequestCode,EmployeeCode,TicketFromDate,TicketFromDateHijri,TicketToDate,TicketToDateHijri,Comment,TrackCode,DepartmentApproval,CancelRequestNumber,CreatedBy,CreationDate,CreationDateHijri,Closed,PYear,Period,MainType,ModifiedBy,ModificationDate,ModificationDateHijri,AirTicketConditionCode,GoingAirlineCode,BackAirlineCode,AdultsCount,ChildrensCount,InfantsCount,IsVoucher,AmountBalance,AmountAgreement,PaymentPeriod,PaymentYear,WF_AirTicketOffer.GoingFromDate,WF_AirTicketOffer.GoingFromDateHijri,WF_AirTicketOffer.GoingToDate,WF_AirTicketOffer.GoingToDateHijri,WF_AirTicketOffer.BackFromDate,WF_AirTicketOffer.BackFromDateHijri,WF_AirTicketOffer.BackToDate,WF_AirTicketOffer.BackToDateHijri,WF_AirTicketOffer.AirlinesCompanyCode,WF_AirTicketOffer.AdultPrice,WF_AirTicketOffer.ChildPrice,WF_AirTicketOffer.InfantPrice FROM dbo.WF_AirTicketRequest left join WF_AirTicketOffer on WF_AirTicketOffer.AirTicketRequestCode=WF_AirTicketRequest.AirTicketRequestCode   where  DepartmentApproval=1 and WF_AirTicketOffer.IsSelected=1  and  (Closed is null or Closed=0)").ToList();
+                    foreach (var item in airTicketRequests)
                     {
                         // FirstOrDefault leaves the user name null when no SecurityUser matches.
                         item.CreatedByUserName = db.Query<string>("SELECT  UserName from dbo.SecurityUser where SecurityUserCode=@code", new { code = item.CreatedBy }).FirstOrDefault();
@@ -49,7 +49,7 @@ namespace BLL.TransferData
 
                 using (System.Data.IDbConnection conn = new System.Data.SqlClient.SqlConnection(SourceConnection))
                 {
-                    foreach (var item in lstHRNotification)
+                    foreach (var item in airTicketRequests)
                     {
                         // Rows always arrive in HR as open, stamped with the transfer time.
                         item.Closed = false;
@@ -62,7 +62,7 @@ namespace BLL.TransferData
                             string query = @"Update dbo.WF_AirTicketRequest " +
                                              " set CancelRequestNumber=@CancelRequestNumber " +
                                              " where EmployeeCode=@EmployeeCode and TicketFromDate=@TicketFromDate";
-                            var affectedRowsCommand = conn.Execute(query, item);
+                            conn.Execute(query, item);
                         }
                         else if (item.CancelRequestNumber == null)
                         {
@@ -71,7 +71,7 @@ namespace BLL.TransferData
                             item.Comment = item.Comment?.Replace("'", "`");
                             string query = @"INSERT INTO dbo.WF_AirTicketRequest
            (EmployeeCode,TicketFromDate,TicketFromDateHijri,TicketToDate,TicketToDateHijri,Comment,TrackCode,DepartmentApproval,CancelRequestNumber,CreatedByUserName,CreatedBy,CreationDate,CreationDateHijri,Closed,PYear,Period,MainType,ModifiedByUserName,ModifiedBy,ModificationDate,ModificationDateHijri,AirTicketConditionCode,GoingAirlineCode,BackAirlineCode,GoingFromDate,GoingFromDateHijri,GoingToDate,GoingToDateHijri,BackFromDate,BackFromDateHijri,BackToDate,BackToDateHijri,AirlinesCompanyCode,AdultPrice,ChildPrice,InfantPrice,AdultsCount,ChildrensCount,InfantsCount,IsVoucher,AmountBalance,AmountAgreement,PaymentPeriod,PaymentYear,MDT) VALUES(@EmployeeCode,@TicketFromDate,@TicketFromDateHijri,@TicketToDate,@TicketToDateHijri,@Comment,@TrackCode,@DepartmentApproval,@CancelRequestNumber,@CreatedByUserName,@CreatedBy,@CreationDate,@CreationDateHijri,@Closed,@PYear,@Period,@MainType,@ModifiedByUserName,@ModifiedBy,@ModificationDate,@ModificationDateHijri,@AirTicketConditionCode,@GoingAirlineCode,@BackAirlineCode,@GoingFromDate,@GoingFromDateHijri,@GoingToDate,@GoingToDateHijri,@BackFromDate,@BackFromDateHijri,@BackToDate,@BackToDateHijri,@AirlinesCompanyCode,@AdultPrice,@ChildPrice,@InfantPrice,@AdultsCount,@ChildrensCount,@InfantsCount,@IsVoucher,@AmountBalance,@AmountAgreement,@PaymentPeriod,@PaymentYear,@MDT)";
-                            var affectedRowsCommand = conn.Execute(query, item);
+                            conn.Execute(query, item);
                         }
 
                     }
@@ -96,12 +96,12 @@ namespace BLL.TransferData
         {
             try
             {
-                List<ResignationRequest> lstHRNotification;
+                List<ResignationRequest> resignationRequests;
                 bool StopSalary = false;
                 using (System.Data.IDbConnection db = new System.Data.SqlClient.SqlConnection(DestinationConnection))
                 {
-                    lstHRNotification = db.Query<ResignationRequest>("SELECT ResignationRequestCode,EmployeeCode,ResignationDate,ResignationDateHijri,Comment,ResignationCode,TrackCode,DepartmentApproval,CancelRequestNumber,HRApproval,HRApprovalUserCode,HRApprovalDate,HRApprovalComment,HRApprovalDateHijri,CreatedBy,CreationDate,CreationDateHijri,Closed,MainType,ModifiedBy,ModificationDate,ModificationDateHijri,PostingDate,PostingDateHijri,AttachementFilePath FROM dbo.WF_ResignationRequest  where  DepartmentApproval=1   and  (Closed is null or Closed=0) and CancelRequestNumber is null").ToList();
-                    foreach (var item in lstHRNotification)
+                    resignationRequests = db.Query<ResignationRequest>("SELECT ResignationRequestCode,EmployeeCode,ResignationDate,ResignationDateHijri,Comment,ResignationCode,TrackCode,DepartmentApproval,CancelRequestNumber,HRApproval,HRApprovalUserCode,HRApprovalDate,HRApprovalComment,HRApprovalDateHijri,CreatedBy,CreationDate,CreationDateHijri,Closed,MainType,ModifiedBy,ModificationDate,ModificationDateHijri,PostingDate,PostingDateHijri,AttachementFilePath FROM dbo.WF_ResignationRequest  where  DepartmentApproval=1   and  (Closed is null or Closed=0) and CancelRequestNumber is null").ToList();
+                    foreach (var item in resignationRequests)
                     {
                         item.CreatedByUserName = db.Query<string>("SELECT  UserName from dbo.SecurityUser where SecurityUserCode=@code", new { code = item.CreatedBy }).FirstOrDefault();
                         if (item.ModifiedBy != null)
@@ -113,7 +113,7 @@ namespace BLL.TransferData
 
                 using (System.Data.IDbConnection conn = new System.Data.SqlClient.SqlConnection(SourceConnection))
                 {
-                    foreach (var item in lstHRNotification)
+                    foreach (var item in resignationRequests)
                     {
                         item.Closed = false;
                         item.MDT = DateTime.Now;
@@ -125,7 +125,7 @@ namespace BLL.TransferData
                             item.Comment = item.Comment?.Replace("'", "`");
                             string query = @"INSERT INTO dbo.WF_ResignationRequest
            (ResignationRequestCode,EmployeeCode,ResignationDate,ResignationDateHijri,Comment,ResignationCode,TrackCode,DepartmentApproval,CancelRequestNumber,CreatedByUserName,CreatedBy,CreationDate,CreationDateHijri,Closed,MainType,ModifiedByUserName,ModificationDate,ModificationDateHijri,PostingDate,PostingDateHijri,AttachementFilePath,MDT) VALUES(@ResignationRequestCode,@EmployeeCode,@ResignationDate,@ResignationDateHijri,@Comment,@ResignationCode,@TrackCode,@DepartmentApproval,@CancelRequestNumber,@CreatedByUserName,@CreatedBy,@CreationDate,@CreationDateHijri,@Closed,@MainType,@ModifiedByUserName,@ModificationDate,@ModificationDateHijri,@PostingDate,@PostingDateHijri,@AttachementFilePath,@MDT) ";
-                            var affectedRowsCommand = conn.Execute(query, item);
+                            conn.Execute(query, item);
 
                             using (System.Data.IDbConnection db = new System.Data.SqlClient.SqlConnection(DestinationConnection))
                             {
@@ -150,7 +150,7 @@ namespace BLL.TransferData
                             {
                                 string query2 = "Update dbo.Employees "+
                                                  "          set StopSalary=1,StopSalaryReason='Resignation Request' where EmployeeCode=@EmployeeCode ";
-                                var affectedRowsCommand2 = conn.Execute(query2, new { EmployeeCode = item.EmployeeCode });
+                                conn.Execute(query2, new { EmployeeCode = item.EmployeeCode });
                             }
                         }
                     }
@@ -178,7 +178,7 @@ namespace BLL.TransferData
         {
             try
             {
-                List<Promotion> lstHRNotification;
+                List<Promotion> promotions;
                 using (System.Data.IDbConnection db = new System.Data.SqlClient.SqlConnection(DestinationConnection))
                 {
                     CommonRepositry commonRepositry = new CommonRepositry(SourceConnection, DestinationConnection);
@@ -198,8 +198,8 @@ namespace BLL.TransferData
                     // When set, HR approval is also required before a promotion is transferred.
                     if (WFPromotionShowConfirmedApproval == true)
                     {
-                        lstHRNotification = db.Query<Promotion>(@"SELECT PromotionRequestCode,EmployeeCode,EffectDate as PromotionDate,EffectDateHijri as PromotionDateHijri,PromotionReasonCode as PromotionReasonCode,LocationCode as NewLocation,SectionCode as NewSection,CurrentPositionCode as OldPosition,LevelCode as NewLevel,DivisionCode as NewDivision,DepartmentCode as NewDepartment,OldLocationCode as OldLocation,OldSectionCode as OldSection,PositionCode as NewPosition ,OldLevelCode as OldLevel,OldDivisionCode as OldDivision,OldDepartmentCode as OldDepartment FROM dbo.WF_PromotionRequest  where  DepartmentApproval=1 and HRApproval=1  and  (Closed is null or Closed=0) and CancelRequestNumber is null ").ToList();
-                        foreach (var item in lstHRNotification)
+                        promotions = db.Query<Promotion>(@"SELECT PromotionRequestCode,EmployeeCode,EffectDate as PromotionDate,EffectDateHijri as PromotionDateHijri,PromotionReasonCode as PromotionReasonCode,LocationCode as NewLocation,SectionCode as NewSection,CurrentPositionCode as OldPosition,LevelCode as NewLevel,DivisionCode as NewDivision,DepartmentCode as NewDepartment,OldLocationCode as OldLocation,OldSectionCode as OldSection,PositionCode as NewPosition ,OldLevelCode as OldLevel,OldDivisionCode as OldDivision,OldDepartmentCode as OldDepartment FROM dbo.WF_PromotionRequest  where  DepartmentApproval=1 and HRApproval=1  and  (Closed is null or Closed=0) and CancelRequestNumber is null ").ToList();
+                        foreach (var item in promotions)
                         {
                             item.WF_PromotionRequestDetail = db.Query<PromotionDetails>("SELECT BandCode,OldAmount,NewAmount FROM dbo.WF_PromotionRequestDetail  where  PromotionRequestCode=@PromotionRequestCode ", new { PromotionRequestCode = item.PromotionRequestCode }).ToList();
                         }
@@ -207,8 +207,8 @@ namespace BLL.TransferData
                     else
                     {
 
-                        lstHRNotification = db.Query<Promotion>(@"SELECT PromotionRequestCode,EmployeeCode,EffectDate as PromotionDate,EffectDateHijri as PromotionDateHijri,PromotionReasonCode as PromotionReasonCode,LocationCode as NewLocation,SectionCode as NewSection,CurrentPositionCode as OldPosition,LevelCode as NewLevel,DivisionCode as NewDivision,DepartmentCode as NewDepartment,OldLocationCode as OldLocation,OldSectionCode as OldSection,PositionCode as NewPosition ,OldLevelCode as OldLevel,OldDivisionCode as OldDivision,OldDepartmentCode as OldDepartment FROM dbo.WF_PromotionRequest  where  DepartmentApproval=1   and  (Closed is null or Closed=0) and CancelRequestNumber is null ").ToList();
-                        foreach (var item in lstHRNotification)
+                        promotions = db.Query<Promotion>(@"SELECT PromotionRequestCode,EmployeeCode,EffectDate as PromotionDate,EffectDateHijri as PromotionDateHijri,PromotionReasonCode as PromotionReasonCode,LocationCode as NewLocation,SectionCode as NewSection,CurrentPositionCode as OldPosition,LevelCode as NewLevel,DivisionCode as NewDivision,DepartmentCode as NewDepartment,OldLocationCode as OldLocation,OldSectionCode as OldSection,PositionCode as NewPosition ,OldLevelCode as OldLevel,OldDivisionCode as OldDivision,OldDepartmentCode as OldDepartment FROM dbo.WF_PromotionRequest  where  DepartmentApproval=1   and  (Closed is null or Closed=0) and CancelRequestNumber is null ").ToList();
+                        foreach (var item in promotions)
                         {
                             item.WF_PromotionRequestDetail = db.Query<PromotionDetails>("SELECT BandCode,OldAmount,NewAmount FROM dbo.WF_PromotionRequestDetail  where  PromotionRequestCode=@PromotionRequestCode ", new { PromotionRequestCode = item.PromotionRequestCode }).ToList();
                         }
@@ -221,18 +221,18 @@ namespace BLL.TransferData
                     {
                         // Runs on every call and fails once the WebLinkSerial column exists; the
                         // empty catch swallows that so the transfer continues.
-                        var affectedRowsCommand = conn.Execute("alter table Promotions  add  WebLinkSerial decimal(11, 0)");
+                        conn.Execute("alter table Promotions  add  WebLinkSerial decimal(11, 0)");
                     }
                     catch (Exception e)
                     {
                     }
-                    foreach (var item in lstHRNotification)
+                    foreach (var item in promotions)
                     {
-                        var WebLinkSerial = 10;
+                        var webLinkSerialPrefix = 10;
                         // Prefixes the web request code with "10" to build the link value, e.g.
                         // PromotionRequestCode 345 gives 10345. It must fit the decimal(11,0)
                         // column the ALTER adds.
-                        item.WebLinkSerial = Convert.ToDecimal(WebLinkSerial.ToString("00") + item.PromotionRequestCode.ToString());
+                        item.WebLinkSerial = Convert.ToDecimal(webLinkSerialPrefix.ToString("00") + item.PromotionRequestCode.ToString());
 
                         // Dapper opens the closed connection for each call inside this scope, so
                         // the existence check, serial read, inserts and updates for one promotion
@@ -273,12 +273,12 @@ namespace BLL.TransferData
                                 item.Serial = max + 1;
                                 string query = @"INSERT INTO dbo.Promotions
            (Serial,EmployeeCode,PromotionReasonCode,PromotionDate,OldSalary,NewSalary,OldSection,OldPosition,OldLevel,NewSection,NewPosition,NewLevel,Closed,OldLocation,NewLocation,OldBasicSalary,NewBasicSalary,IncreasesAmount,PromotionDateHijri,MDT,WebLinkSerial,SystemType) VALUES(@Serial,@EmployeeCode,@PromotionReasonCode,@PromotionDate,@OldSalary,@NewSalary,@OldSection,@OldPosition,@OldLevel,@NewSection,@NewPosition,@NewLevel,0,@OldLocation,@NewLocation,@OldBasicSalary,@NewBasicSalary,@IncreasesAmount,@PromotionDateHijri,@MDT,@WebLinkSerial,0) ";
-                                var affectedRowsCommand = conn.Execute(query, item);
+                                conn.Execute(query, item);
 
                                 // TotalSalary becomes the summed NewSalary, so bands marked
                                 // OutofTotal never reach it.
                                 string query2 = "Update Employees set        LocationCode=@NewLocation,DivisionCode=@NewDivision,DepartmentCode=@NewDepartment,SectionCode=@NewSection,PositionCode=@NewPosition,LevelCode=@NewLevel,TotalSalary=@NewSalary,MDT=@MDT where EmployeeCode=@EmployeeCode ";
-                                var affectedRowsCommand2 = conn.Execute(query2, item);
+                                conn.Execute(query2, item);
 
                                 foreach (var itemDetails in item.WF_PromotionRequestDetail)
                                 {
@@ -305,18 +305,18 @@ namespace BLL.TransferData
                                             if (C_Details == 0)
                                             {
                                                 string query3 = "INSERT INTO Salary_Details (EmployeeCode,BandCode,Amount,CurrencyAmount,CurrencyCode,MDT) values (@EmployeeCode,@BandCode,@NewAmount,@NewCurrencyAmount,@CurrencyCode,@MDT)  ";
-                                                var affectedRowsCommand3 = conn.Execute(query3, itemDetails);
+                                                conn.Execute(query3, itemDetails);
 
                                             }
                                             else
                                             {
                                                 string query3 = "Update Salary_Details set  AmountAcc=@NewAmount,MDT=@MDT where EmployeeCode=@EmployeeCode and BandCode=@BandCode ";
-                                                var affectedRowsCommand3 = conn.Execute(query3, itemDetails);
+                                                conn.Execute(query3, itemDetails);
                                                 int Count3 = conn.Query<int>("SELECT  BandCode from dbo.Salary_DetailsOld where EmployeeCode=@EmployeeCode and BandCode=@BandCode and LinkSerial=@LinkSerial ", new { EmployeeCode = itemDetails.EmployeeCode, BandCode = itemDetails.BandCode, LinkSerial = item.Serial }).Count();
                                                 if (Count3 == 0)
                                                 {
                                                     string query4 = "INSERT INTO dbo.Salary_DetailsOld           (EmployeeCode,BandCode,CurrencyAmount,LinkSerial,CurrencyCode,NewCurrencyAmount,MDT) VALUES(@EmployeeCode,@BandCode,@OldAmount,@Serial,@CurrencyCode,@NewAmount,@MDT) ";
-                                                    var affectedRowsCommand4 = conn.Execute(query4, itemDetails);
+                                                    conn.Execute(query4, itemDetails);
                                                 }
                                             }
                                         }
