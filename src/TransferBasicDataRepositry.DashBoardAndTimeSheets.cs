@@ -29,19 +29,19 @@ namespace BLL.TransferData
                         // employee keeps the value it already has in this table.
                         var actionsql = "Update dbo." + tableName + @"   SET Name=@Name,Arabic_Name=@Arabic_Name,Sex=@Sex,BirthDate=@BirthDate,BirthDateHijri=@BirthDateHijri,LocationCode=@LocationCode,DivisionCode=@DivisionCode,DepartmentCode=@DepartmentCode,SectionCode=@SectionCode,PositionCode=@PositionCode,LevelCode=@LevelCode,LokerNumber=@LokerNumber,IDTypeCode=@IDTypeCode,IdIssueFrom=@IdIssueFrom,IdIssueFromArabic=@IdIssueFromArabic,IdNumber=@IdNumber,IDpolice_station=@IDpolice_station,IdCityCode=@IdCityCode,IdIssueDate=@IdIssueDate,IdExpireDate=@IdExpireDate,ContractCode=@ContractCode,HiringDate=@HiringDate,HiringDateHijri=@HiringDateHijri,ContractDate=@ContractDate,ContractDateHijri=@ContractDateHijri,ContractExpireDate=@ContractExpireDate,ContractExpireDateHijri=@ContractExpireDateHijri,ProbationDate=@ProbationDate,ProbationDateHijri=@ProbationDateHijri,ExperienceDate=@ExperienceDate,ExperienceDateHijri=@ExperienceDateHijri,NextWageReviewDate=@NextWageReviewDate,InsuranceCode=@InsuranceCode,InsuranceNumber=@InsuranceNumber,InsureDateHijri=@InsureDateHijri,ReligionCode=@ReligionCode,NationalityCode=@NationalityCode,TotalSalary=@TotalSalary,MaritalCode=@MaritalCode,RestaurantCode=@RestaurantCode,GeneralTypeCode=@GeneralTypeCode,CurrencyCode=@CurrencyCode,TempValue=@TempValue,New=@New,ResignationCode=@ResignationCode,ResignationDate=@ResignationDate,ResignationDateHijri=@ResignationDateHijri,Hirable=@Hirable,ResignationComment=@ResignationComment,Active=@Active,EngFullAddress=@EngFullAddress,ArabicFullAddress=@ArabicFullAddress,OldFullAddress=@OldFullAddress,Area=@Area,Police_Station=@Police_Station,Telephone=@Telephone,Mobile=@Mobile,EMail=@EMail,ResignationPostingDate=@ResignationPostingDate,ResignationPostingDateHijri=@ResignationPostingDateHijri,SpecialID=@SpecialID,EmployeeType=@EmployeeType,HRStatusCode=@HRStatusCode,PayStatusCode=@PayStatusCode,PostingRecordDate=@PostingRecordDate,EmployeeGradeCode=@EmployeeGradeCode,Security=@Security,OutofattendanceMachine=@OutofattendanceMachine  where EmployeeCode=@EmployeeCode";
 
-                        var affectedRows = db.Execute(actionsql, s);
+                        db.Execute(actionsql, s);
                     }
                     else
                     {
                         var query2 = "INSERT INTO dbo." + tableName + "  (EmployeeCode,Name,Arabic_Name,Sex,BirthDate,BirthDateHijri,LocationCode,DivisionCode,DepartmentCode,SectionCode,PositionCode,LevelCode,LokerNumber,IDTypeCode,IdIssueFrom,IdIssueFromArabic,IdNumber,IDpolice_station,IdCityCode,IdIssueDate,IdExpireDate,ContractCode,HiringDate,HiringDateHijri,ContractDate,ContractDateHijri,ContractExpireDate,ContractExpireDateHijri,ProbationDate,ProbationDateHijri,ExperienceDate,ExperienceDateHijri,NextWageReviewDate,InsuranceCode,InsuranceNumber,InsureDateHijri,ReligionCode,NationalityCode,TotalSalary,MaritalCode,RestaurantCode,GeneralTypeCode,CurrencyCode,TempValue,New,ResignationCode,ResignationDate,ResignationDateHijri,Hirable,ResignationComment,Active,EngFullAddress,ArabicFullAddress,OldFullAddress,Area,Police_Station,Telephone,Mobile,EMail,ResignationPostingDate,ResignationPostingDateHijri,SpecialID,EmployeeType,HRStatusCode,PayStatusCode,KeepHimActiveForOneMonth,PostingRecordDate,EmployeeGradeCode,Security,OutofattendanceMachine) VALUES(@EmployeeCode,@Name,@Arabic_Name,@Sex,@BirthDate,@BirthDateHijri,@LocationCode,@DivisionCode,@DepartmentCode,@SectionCode,@PositionCode,@LevelCode,@LokerNumber,@IDTypeCode,@IdIssueFrom,@IdIssueFromArabic,@IdNumber,@IDpolice_station,@IdCityCode,@IdIssueDate,@IdExpireDate,@ContractCode,@HiringDate,@HiringDateHijri,@ContractDate,@ContractDateHijri,@ContractExpireDate,@ContractExpireDateHijri,@ProbationDate,@ProbationDateHijri,@ExperienceDate,@ExperienceDateHijri,@NextWageReviewDate,@InsuranceCode,@InsuranceNumber,@InsureDateHijri,@ReligionCode,@NationalityCode,@TotalSalary,@MaritalCode,@RestaurantCode,@GeneralTypeCode,@CurrencyCode,@TempValue,@New,@ResignationCode,@ResignationDate,@ResignationDateHijri,@Hirable,@ResignationComment,@Active,@EngFullAddress,@ArabicFullAddress,@OldFullAddress,@Area,@Police_Station,@Telephone,@Mobile,@EMail,@ResignationPostingDate,@ResignationPostingDateHijri,@SpecialID,@EmployeeType,@HRStatusCode,@PayStatusCode,@KeepHimActiveForOneMonth,@PostingRecordDate,@EmployeeGradeCode,@Security,@OutofattendanceMachine)";
-                        var affectedRows = db.Execute(query2, s);
+                        db.Execute(query2, s);
                     }
                 }
-                catch (Exception ccc)
+                catch (Exception ex)
                 {
                     // An insert that fails, for example on a key clash, lands here and the loop
                     // goes on.
-                    CreateErrorFileAndWritErro(ccc, " In SyncXEmployee List on Time:  ");
+                    CreateErrorFileAndWritErro(ex, " In SyncXEmployee List on Time:  ");
                 }
             }
         } 
@@ -78,29 +78,29 @@ namespace BLL.TransferData
                             {
                                 var actionsql = "Update dbo.ShiftSection  set Available=@Available  where ShiftCode=@ShiftCode and SectionCode=@SectionCode  ";
 
-                                var affectedRows = db.Execute(actionsql, s);
+                                db.Execute(actionsql, s);
 
                             }
                             else
                             {
                                 var query2 = "INSERT INTO dbo.ShiftSection  (Available,ShiftCode,SectionCode ) VALUES(@Available,@ShiftCode,@SectionCode )";
-                                var affectedRows = db.Execute(query2, s);
+                                db.Execute(query2, s);
                             }
                         }
-                        catch (Exception ccc)
+                        catch (Exception ex)
                         {
 
-                            CreateErrorFileAndWritErro(ccc, " In ShiftSectionTransfer List on Time:  ");
+                            CreateErrorFileAndWritErro(ex, " In ShiftSectionTransfer List on Time:  ");
                         }
                     }
                 }
             }
-            catch (Exception ccc)
+            catch (Exception ex)
             {
 
                 // The outer catch covers a failure to connect or to read the source. In that case
                 // nothing is written for this table on this run.
-                CreateErrorFileAndWritErro(ccc, " In ShiftSectionTransfer on Time:  ");
+                CreateErrorFileAndWritErro(ex, " In ShiftSectionTransfer on Time:  ");
             }
 
 
@@ -135,22 +135,22 @@ namespace BLL.TransferData
                             if (y == 0)
                             {
                                 var query2 = "INSERT INTO dbo.TimeSheet  ([EmployeeCode],[Period],[PYear],[FirstDay],[LastDay],[TotalDays],[VT1],[VT2],[VT3],[VT4],[VT5],[VT6],[VT7],[VT8],[VT9],[VT10],[VT11],[VT12],[VT13],[LineType],[01],[02],[03],[04],[05],[06],[07],[08],[09],[10],[11],[12],[13],[14],[15],[16],[17],[18],[19],[20],[21],[22],[23],[24],[25],[26],[27],[28],[29],[30],[31],[Serial],[Type],[SectionCode],[HRApproval],[WorkingDays],[DepApproval] ) VALUES(@EmployeeCode,@Period,@PYear,@FirstDay,@LastDay,@TotalDays,@VT1,@VT2,@VT3,@VT4,@VT5,@VT6,@VT7,@VT8,@VT9,@VT10,@VT11,@VT12,@VT13,@LineType,@C01,@C02,@C03,@C04,@C05,@C06,@C07,@C08,@C09,@C10,@C11,@C12,@C13,@C14,@C15,@C16,@C17,@C18,@C19,@C20,@C21,@C22,@C23,@C24,@C25,@C26,@C27,@C28,@C29,@C30,@C31,@Serial,@Type,@SectionCode,@HRApproval,@WorkingDays,@DepApproval  )";
-                                var affectedRows = db.Execute(query2, s);
+                                db.Execute(query2, s);
 
                             }
                         }
-                        catch (Exception ccc)
+                        catch (Exception ex)
                         {
 
-                            CreateErrorFileAndWritErro(ccc, " In TimeSheetTransfer List on Time:  ");
+                            CreateErrorFileAndWritErro(ex, " In TimeSheetTransfer List on Time:  ");
                         }
                     }
                 }
             }
-            catch (Exception ccc)
+            catch (Exception ex)
             {
 
-                CreateErrorFileAndWritErro(ccc, " In TimeSheetTransfer on Time:  ");
+                CreateErrorFileAndWritErro(ex, " In TimeSheetTransfer on Time:  ");
             }
            
         }
@@ -182,27 +182,27 @@ namespace BLL.TransferData
                             if (y == 0)
                             {
                                 var query2 = "INSERT INTO dbo.TimeSheet  ([EmployeeCode],[Period],[PYear],[FirstDay],[LastDay],[TotalDays],[VT1],[VT2],[VT3],[VT4],[VT5],[VT6],[VT7],[VT8],[VT9],[VT10],[VT11],[VT12],[VT13],[LineType],[01],[02],[03],[04],[05],[06],[07],[08],[09],[10],[11],[12],[13],[14],[15],[16],[17],[18],[19],[20],[21],[22],[23],[24],[25],[26],[27],[28],[29],[30],[31],[Serial],[Type],[SectionCode],[HRApproval],[WorkingDays],[DepApproval] ) VALUES(@EmployeeCode,@Period,@PYear,@FirstDay,@LastDay,@TotalDays,@VT1,@VT2,@VT3,@VT4,@VT5,@VT6,@VT7,@VT8,@VT9,@VT10,@VT11,@VT12,@VT13,@LineType,@C01,@C02,@C03,@C04,@C05,@C06,@C07,@C08,@C09,@C10,@C11,@C12,@C13,@C14,@C15,@C16,@C17,@C18,@C19,@C20,@C21,@C22,@C23,@C24,@C25,@C26,@C27,@C28,@C29,@C30,@C31,@Serial,@Type,@SectionCode,@HRApproval,@WorkingDays,@DepApproval  )";
-                                var affectedRows = db.Execute(query2, s);
+                                db.Execute(query2, s);
 
                             }
                             else
                             {
                                 var query2 = "Update dbo.TimeSheet  set [FirstDay]=@FirstDay,[LastDay]=@LastDay,[TotalDays]=@TotalDays,[VT1]=@VT1,[VT2]=@VT2,[VT3]=@VT3,[VT4]=@VT4,[VT5]=@VT5,[VT6]=@VT6,[VT7]=@VT7,[VT8]=@VT8,[VT9]=@VT9,[VT10]=@VT10,[VT11]=@VT11,[VT12]=@VT12,[VT13]=@VT13,[LineType]=@LineType,[01]=@C01,[02]=@C02,[03]=@C03,[04]=@C04,[05]=@C05,[06]=@C06,[07]=@C07,[08]=@C08,[09]=@C09,[10]=@C10,[11]=@C11,[12]=@C12,[13]=@C13,[14]=@C14,[15]=@C15,[16]=@C16,[17]=@C17,[18]=@C18,[19]=@C19,[20]=@C20,[21]=@C21,[22]=@C22,[23]=@C23,[24]=@C24,[25]=@C25,[26]=@C26,[27]=@C27,[28]=@C28,[29]=@C29,[30]=@C30,[31]=@C31,[Serial]=@Serial,[Type]=@Type,[SectionCode]=@SectionCode,[HRApproval]=@HRApproval,[WorkingDays]=@WorkingDays,[DepApproval]=@DepApproval  where [EmployeeCode]=@EmployeeCode and  [Period]=@Period and [PYear]=@PYear ";
-                                var affectedRows = db.Execute(query2, s);
+                                db.Execute(query2, s);
                             }
                         }
-                        catch (Exception ccc)
+                        catch (Exception ex)
                         {
 
-                            CreateErrorFileAndWritErro(ccc, " In TimeSheetFromERPTransfer List on Time:  ");
+                            CreateErrorFileAndWritErro(ex, " In TimeSheetFromERPTransfer List on Time:  ");
                         }
                     }
                 }
             }
-            catch (Exception ccc)
+            catch (Exception ex)
             {
 
-                CreateErrorFileAndWritErro(ccc, " In TimeSheetFromERPTransfer on Time:  ");
+                CreateErrorFileAndWritErro(ex, " In TimeSheetFromERPTransfer on Time:  ");
             }
 
         }
@@ -234,30 +234,30 @@ namespace BLL.TransferData
                                 // the destination's own values for them untouched.
                                 var actionsql = "Update dbo.TimePermissions   set EmployeeCode= @EmployeeCode ,Reason=@Reason ,PermissionsDate=@PermissionsDate ,TimeFrom=@TimeFrom ,TimeTo=@TimeTo ,TotalMinutes=@TotalMinutes ,TotalMinutesActual=@TotalMinutesActual ,AddDate=@AddDate  ,ChangeDate=@ChangeDate ,MainType=@MainType ,ComeLateOrOutEarly=@ComeLateOrOutEarly ,TimePermissionCode=@TimePermissionCode ,Closed=@Closed ,EquivalentDate=@EquivalentDate ,Approved1=@Approved1 ,Approved1Date=@Approved1Date ,Approved1Comment=@Approved1Comment ,Approved2=@Approved2 ,Approved2Date=@Approved2Date ,Approved2Comment=@Approved2Comment ,Status=@Status ,CurrentBalance=@CurrentBalance ,NewBalance=@NewBalance ,PermissionsDateHijri=@PermissionsDateHijri ,PYear=@PYear ,Period=@Period,InsteadOfTimeSignCode=@InsteadOfTimeSignCode where MySerial=@MySerial ";
 
-                                var affectedRows = db.Execute(actionsql, s);
+                                db.Execute(actionsql, s);
 
                             }
                             else
                             {
                                 var query2 = "INSERT INTO dbo.TimePermissions           (MySerial ,EmployeeCode ,Reason ,PermissionsDate ,TimeFrom ,TimeTo ,TotalMinutes ,TotalMinutesActual ,AddDate  ,ChangeDate ,MainType ,ComeLateOrOutEarly ,TimePermissionCode ,Closed ,EquivalentDate ,Approved1 ,Approved1Date ,Approved1Comment ,Approved2 ,Approved2Date ,Approved2Comment ,Status ,CurrentBalance ,NewBalance ,PermissionsDateHijri ,PYear ,Period,InsteadOfTimeSignCode,PartCode,MDT) VALUES(@MySerial, @EmployeeCode, @Reason, @PermissionsDate, @TimeFrom, @TimeTo, @TotalMinutes, @TotalMinutesActual,  @AddDate,  @ChangeDate, @MainType, @ComeLateOrOutEarly, @TimePermissionCode, @Closed, @EquivalentDate, @Approved1,  @Approved1Date, @Approved1Comment, @Approved2,  @Approved2Date, @Approved2Comment, @Status, @CurrentBalance, @NewBalance, @PermissionsDateHijri, @PYear, @Period,@InsteadOfTimeSignCode,@PartCode,@MDT )";
 
-                                var affectedRows = db.Execute(query2, s);
+                                db.Execute(query2, s);
                             }
                         }
-                        catch (Exception ccc)
+                        catch (Exception ex)
                         {
 
-                            CreateErrorFileAndWritErro(ccc, " In TimePermission List on Time:  ");
+                            CreateErrorFileAndWritErro(ex, " In TimePermission List on Time:  ");
                         }
                     }
                 }
             }
-            catch (Exception ccc)
+            catch (Exception ex)
             {
 
                 // Reached when the source cannot be read or the destination cannot be opened; no
                 // permission rows are written then.
-                CreateErrorFileAndWritErro(ccc, " In TimePermission on Time:  ");
+                CreateErrorFileAndWritErro(ex, " In TimePermission on Time:  ");
             }
           
 
@@ -335,27 +335,27 @@ namespace BLL.TransferData
                             {
                                 var actionsql = "Update dbo.MilitaryData  set MilitaryCode=@MilitaryCode,CityCode=@CityCode,MilitaryDate=@MilitaryDate,MilitaryExpireDate=@MilitaryExpireDate,District=@District,CertificationNumber=@CertificationNumber,IssueDateHijri=@IssueDateHijri,ExpireDateHijri=@ExpireDateHijri,MilitaryDateHijri=@MilitaryDateHijri,MilitaryExpireDateHijri=@MilitaryExpireDateHijri,MilitaryInformation=@MilitaryInformation,MilitaryNotes=@MilitaryNotes,StandbyExpireDate=@StandbyExpireDate,StandbyExpireDateHijri=@StandbyExpireDateHijri  where EmployeeCode=@EmployeeCode ";
 
-                                var affectedRows = db.Execute(actionsql, s);
+                                db.Execute(actionsql, s);
 
                             }
                             else
                             {
                                 var query2 = "INSERT INTO dbo.MilitaryData  (EmployeeCode,MilitaryCode,CityCode,MilitaryDate,MilitaryExpireDate,District,CertificationNumber,IssueDateHijri,ExpireDateHijri,MilitaryDateHijri,MilitaryExpireDateHijri,MilitaryInformation,MilitaryNotes,StandbyExpireDate,StandbyExpireDateHijri ) VALUES(@EmployeeCode,@MilitaryCode,@CityCode,@MilitaryDate,@MilitaryExpireDate,@District,@CertificationNumber,@IssueDateHijri,@ExpireDateHijri,@MilitaryDateHijri,@MilitaryExpireDateHijri,@MilitaryInformation,@MilitaryNotes,@StandbyExpireDate,@StandbyExpireDateHijri )";
-                                var affectedRows = db.Execute(query2, s);
+                                db.Execute(query2, s);
                             }
                         }
-                        catch (Exception ccc)
+                        catch (Exception ex)
                         {
 
-                            CreateErrorFileAndWritErro(ccc, " In MilitaryDataTransfer List on Time:  ");
+                            CreateErrorFileAndWritErro(ex, " In MilitaryDataTransfer List on Time:  ");
                         }
                     }
                 }
             }
-            catch (Exception ccc)
+            catch (Exception ex)
             {
 
-                CreateErrorFileAndWritErro(ccc, " In MilitaryDataTransfer on Time:  ");
+                CreateErrorFileAndWritErro(ex, " In MilitaryDataTransfer on Time:  ");
             }
           
         }
@@ -383,27 +383,27 @@ namespace BLL.TransferData
                             {
                                 var actionsql = "Update dbo.StaffRoomsTypes  set Name=@Name,Arabic_Name=@Arabic_Name  where RoomTypeCode=@RoomTypeCode ";
 
-                                var affectedRows = db.Execute(actionsql, s);
+                                db.Execute(actionsql, s);
 
                             }
                             else
                             {
                                 var query2 = "INSERT INTO dbo.StaffRoomsTypes  (RoomTypeCode,Name,Arabic_Name ) VALUES(@RoomTypeCode,@Name,@Arabic_Name )";
-                                var affectedRows = db.Execute(query2, s);
+                                db.Execute(query2, s);
                             }
                         }
-                        catch (Exception ccc)
+                        catch (Exception ex)
                         {
 
-                            CreateErrorFileAndWritErro(ccc, " In StaffRoomsTypesTransfer List on Time:  ");
+                            CreateErrorFileAndWritErro(ex, " In StaffRoomsTypesTransfer List on Time:  ");
                         }
                     }
                 }
             }
-            catch (Exception ccc)
+            catch (Exception ex)
             {
 
-                CreateErrorFileAndWritErro(ccc, " In StaffRoomsTypesTransfer on Time:  ");
+                CreateErrorFileAndWritErro(ex, " In StaffRoomsTypesTransfer on Time:  ");
             }
           
 
@@ -435,30 +435,30 @@ namespace BLL.TransferData
                             if (y == 0)
                             {
                                 var query2 = "INSERT INTO dbo.StaffRooms  (RoomNumber,RoomTypeCode,Capacity,MaximumCapacity,Place,ActualCapacity,BuildingCode,DepartmentCode,Closed) VALUES(@RoomNumber,@RoomTypeCode,@Capacity,@MaximumCapacity,@Place,@ActualCapacity,@BuildingCode,@DepartmentCode,@Closed)";
-                                var affectedRows = db.Execute(query2, s);
+                                db.Execute(query2, s);
                             }
                             if (y > 0)
                             {
                                 var actionsql = "update  dbo.StaffRooms  set RoomTypeCode=@RoomTypeCode,Capacity=@Capacity,MaximumCapacity=@MaximumCapacity,Place=@Place,ActualCapacity=@ActualCapacity,BuildingCode=@BuildingCode,DepartmentCode=@DepartmentCode,Closed=@Closed where RoomNumber=@RoomNumber";
 
-                                var affectedRows = db.Execute(actionsql, s);
+                                db.Execute(actionsql, s);
                             }
                         }
-                        catch (Exception ccc)
+                        catch (Exception ex)
                         {
 
                             // A room that fails to insert or update, for example when its
                             // RoomTypeCode has no matching type, is logged here and the next room
                             // is tried.
-                            CreateErrorFileAndWritErro(ccc, " In StaffRoomsTransfer List on Time:  ");
+                            CreateErrorFileAndWritErro(ex, " In StaffRoomsTransfer List on Time:  ");
                         }
                     }
                 }
             }
-            catch (Exception ccc)
+            catch (Exception ex)
             {
 
-                CreateErrorFileAndWritErro(ccc, " In StaffRoomsTransfer on Time:  ");
+                CreateErrorFileAndWritErro(ex, " In StaffRoomsTransfer on Time:  ");
             }
 
 

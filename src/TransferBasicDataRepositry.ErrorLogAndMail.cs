@@ -323,30 +323,30 @@ namespace BLL.TransferData
         }
         private static void CreateErrorFileAndWritErro(Exception ex, string asyncError)
         {
-            // The Gregorian calendar and a yyyy-MM-dd short date make ToString(usDtfi) begin with
+            // The Gregorian calendar and a yyyy-MM-dd short date make ToString(gregorianDateFormat) begin with
             // the same date text used in the file names below. The general format puts the short
             // date first, so Substring(0, 10) keeps only the date.
-            DateTimeFormatInfo usDtfi = new CultureInfo("ar-eg", false).DateTimeFormat;
-            usDtfi.Calendar = new GregorianCalendar();
-            usDtfi.ShortDatePattern = "yyyy-MM-dd";
+            DateTimeFormatInfo gregorianDateFormat = new CultureInfo("ar-eg", false).DateTimeFormat;
+            gregorianDateFormat.Calendar = new GregorianCalendar();
+            gregorianDateFormat.ShortDatePattern = "yyyy-MM-dd";
 
             // Removes error files dated 7 to 16 days back. An older file goes only if a log call
             // happened on one of those days after its date.
             for (int i = 7; i < 17; i++)
             {
-                var fileOldMonth = @"\Error\Error" + DateTime.Now.AddDays(-i).ToString(usDtfi).Substring(0, 10) + ".txt";
+                var fileOldDay = @"\Error\Error" + DateTime.Now.AddDays(-i).ToString(gregorianDateFormat).Substring(0, 10) + ".txt";
 
 
-                if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + fileOldMonth))
-                    System.IO.File.Delete(AppDomain.CurrentDomain.BaseDirectory + fileOldMonth);
+                if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + fileOldDay))
+                    System.IO.File.Delete(AppDomain.CurrentDomain.BaseDirectory + fileOldDay);
             }
             StreamWriter sw;
             // The Error folder must already exist, because CreateText and StreamWriter do not
             // create directories.
-            var fileMonth = @"\Error\Error" + DateTime.Now.ToString("yyyy-MM-dd") + ".txt";
-            if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + fileMonth))
+            var fileDay = @"\Error\Error" + DateTime.Now.ToString("yyyy-MM-dd") + ".txt";
+            if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + fileDay))
             {
-                FileInfo f = new FileInfo(AppDomain.CurrentDomain.BaseDirectory + fileMonth);
+                FileInfo f = new FileInfo(AppDomain.CurrentDomain.BaseDirectory + fileDay);
                 // Mail goes out only while the log size sits in a 5500-byte band above the
                 // threshold. With the 10 MB default that band is 10485760 to 10491260 bytes. Once
                 // an entry pushes the file past the band, no further mail is sent for that file.
@@ -355,11 +355,11 @@ namespace BLL.TransferData
                     // Today's SendMail marker, written once a mail went out, blocks a second mail
                     // on the same day. Yesterday's marker is deleted so that markers do not pile up.
                     var fileSendDay = @"\Error\SendMail" + DateTime.Now.ToString("yyyy-MM-dd") + ".txt";
-                    var fileOldYear = @"\Error\SendMail" + DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd") + ".txt";
+                    var fileOldSendDay = @"\Error\SendMail" + DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd") + ".txt";
                     var status = false;
-                    if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + fileOldYear))
+                    if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + fileOldSendDay))
                     {
-                        System.IO.File.Delete(AppDomain.CurrentDomain.BaseDirectory + fileOldYear);
+                        System.IO.File.Delete(AppDomain.CurrentDomain.BaseDirectory + fileOldSendDay);
 
                     }
                     if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + fileSendDay))
@@ -385,17 +385,17 @@ namespace BLL.TransferData
 
 
             // Write errors are not caught here and reach the caller.
-            if (!System.IO.File.Exists(@AppDomain.CurrentDomain.BaseDirectory + fileMonth))
+            if (!System.IO.File.Exists(@AppDomain.CurrentDomain.BaseDirectory + fileDay))
             {
                 //create a file to write to.
-                sw = System.IO.File.CreateText(@AppDomain.CurrentDomain.BaseDirectory + fileMonth);
+                sw = System.IO.File.CreateText(@AppDomain.CurrentDomain.BaseDirectory + fileDay);
                 sw.Write("\r\n" + ex.ToString() + asyncError + DateTime.Now.ToString() + "\r\n");
                 sw.Close();
 
             }
             else
             {
-                sw = new StreamWriter(@AppDomain.CurrentDomain.BaseDirectory + fileMonth, true);
+                sw = new StreamWriter(@AppDomain.CurrentDomain.BaseDirectory + fileDay, true);
                 sw.Write("\r\n" + ex.ToString() + asyncError + DateTime.Now.ToString() + "\r\n");
                 sw.Close();
             }
@@ -406,32 +406,32 @@ namespace BLL.TransferData
         /// </summary>
         private static void CreateErrorFileAndWritErro(string asyncError)
         {
-            DateTimeFormatInfo usDtfi = new CultureInfo("ar-eg", false).DateTimeFormat;
-            usDtfi.Calendar = new GregorianCalendar();
-            usDtfi.ShortDatePattern = "yyyy-MM-dd";
+            DateTimeFormatInfo gregorianDateFormat = new CultureInfo("ar-eg", false).DateTimeFormat;
+            gregorianDateFormat.Calendar = new GregorianCalendar();
+            gregorianDateFormat.ShortDatePattern = "yyyy-MM-dd";
 
             for (int i = 7; i < 17; i++)
             {
-                var fileOldMonth = @"\Error\Error" + DateTime.Now.AddDays(-i).ToString(usDtfi).Substring(0, 10) + ".txt";
+                var fileOldDay = @"\Error\Error" + DateTime.Now.AddDays(-i).ToString(gregorianDateFormat).Substring(0, 10) + ".txt";
 
 
-                if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + fileOldMonth))
-                    System.IO.File.Delete(AppDomain.CurrentDomain.BaseDirectory + fileOldMonth);
+                if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + fileOldDay))
+                    System.IO.File.Delete(AppDomain.CurrentDomain.BaseDirectory + fileOldDay);
             }
             StreamWriter sw;
-            var fileMonth = @"\Error\Error" + DateTime.Now.ToString("yyyy-MM-dd") + ".txt";
+            var fileDay = @"\Error\Error" + DateTime.Now.ToString("yyyy-MM-dd") + ".txt";
 
             // FileInfo.Length throws for a missing file, so every size check below is guarded by
             // f.Exists.
-            FileInfo f = new FileInfo(AppDomain.CurrentDomain.BaseDirectory + fileMonth);
+            FileInfo f = new FileInfo(AppDomain.CurrentDomain.BaseDirectory + fileDay);
             if (f.Exists && f.Length >= FileErrorLengthByByteToSendMail && f.Length <= FileErrorLengthByByteToSendMail + 5500)
             {
                 var fileSendDay = @"\Error\SendMail" + DateTime.Now.ToString("yyyy-MM-dd") + ".txt";
-                var fileOldYear = @"\Error\SendMail" + DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd") + ".txt";
+                var fileOldSendDay = @"\Error\SendMail" + DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd") + ".txt";
                 var status = false;
-                if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + fileOldYear))
+                if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + fileOldSendDay))
                 {
-                    System.IO.File.Delete(AppDomain.CurrentDomain.BaseDirectory + fileOldYear);
+                    System.IO.File.Delete(AppDomain.CurrentDomain.BaseDirectory + fileOldSendDay);
 
                 }
                 if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + fileSendDay))
@@ -453,17 +453,17 @@ namespace BLL.TransferData
             }
 
 
-            if (!System.IO.File.Exists(@AppDomain.CurrentDomain.BaseDirectory + fileMonth))
+            if (!System.IO.File.Exists(@AppDomain.CurrentDomain.BaseDirectory + fileDay))
             {
                 //create a file to write to.
-                sw = System.IO.File.CreateText(@AppDomain.CurrentDomain.BaseDirectory + fileMonth);
+                sw = System.IO.File.CreateText(@AppDomain.CurrentDomain.BaseDirectory + fileDay);
                 sw.Write("\r\n" + asyncError + DateTime.Now.ToString() + "\r\n");
                 sw.Close();
 
             }
             else
             {
-                sw = new StreamWriter(@AppDomain.CurrentDomain.BaseDirectory + fileMonth, true);
+                sw = new StreamWriter(@AppDomain.CurrentDomain.BaseDirectory + fileDay, true);
                 sw.Write("\r\n" + asyncError + DateTime.Now.ToString() + "\r\n");
                 sw.Close();
             }
@@ -478,10 +478,10 @@ namespace BLL.TransferData
                 {
                     message.From = new MailAddress("errors@hrsync.example", "errors@hrsync.example");
                     MailAddress toAdd = new MailAddress(TransferBasicDataRepositry.EmailSupport);
-                    message.To.Add(toAdd); var fileMonth = @"\Error\Error" + DateTime.Now.ToString("yyyy-MM-dd") + ".txt";
+                    message.To.Add(toAdd); var fileDay = @"\Error\Error" + DateTime.Now.ToString("yyyy-MM-dd") + ".txt";
                     // Attaches today's log. The file is released when the message is disposed at
                     // the end of the using block.
-                    Attachment attach = new Attachment(AppDomain.CurrentDomain.BaseDirectory + fileMonth);
+                    Attachment attach = new Attachment(AppDomain.CurrentDomain.BaseDirectory + fileDay);
                     if (attach != null)
                     {
                         message.Attachments.Add(attach);
@@ -516,7 +516,6 @@ namespace BLL.TransferData
         {
             try
             {
-                var commonRepositry = new CommonRepositry(SourceConnection, DestinationConnection);
                 var config = GetPaySlipMailConfig();
                 // SecurityProtocol is process-wide, so this setting applies to every later
                 // connection the process makes, not just this mail.
@@ -567,8 +566,7 @@ namespace BLL.TransferData
         private static AlternateView ConvertEmailBodyToAlternateView(string body)
         {
             // A null encoding lets the framework choose one; the body is always marked text/html.
-            AlternateView plainView = AlternateView.CreateAlternateViewFromString(body, null, "text/html");
-            return plainView;
+            return AlternateView.CreateAlternateViewFromString(body, null, "text/html");
         }
         private void UpdateUnitNumber()
         {
@@ -578,11 +576,11 @@ namespace BLL.TransferData
                 // text, and the file is deleted afterwards, so the pass repeats only when the file
                 // is put back. If the outer block fails before the delete, the file stays and the
                 // pass runs again on the next call.
-                var sqlQuery = AppDomain.CurrentDomain.BaseDirectory + @"DBScript\FixUnitNo.txt";
+                var scriptFilePath = AppDomain.CurrentDomain.BaseDirectory + @"DBScript\FixUnitNo.txt";
 
-                if (File.ReadAllText(sqlQuery).Length > 0)
+                if (File.ReadAllText(scriptFilePath).Length > 0)
                 {
-                    var scriptQuery = File.ReadAllText(sqlQuery);
+                    var scriptQuery = File.ReadAllText(scriptFilePath);
                     string[] arrSqlCommands = Regex.Split(scriptQuery,
                           @"^\s*GO\s*$",
                           RegexOptions.Multiline | RegexOptions.IgnoreCase);
@@ -609,7 +607,7 @@ namespace BLL.TransferData
                                     using (IDbConnection conn = new SqlConnection(SourceConnection))
                                     {
                                         var updateQuery = "UPDATE VacationRequest SET UnitNumber = @UnitNumber where FromDate=@FromDate and ToDate=@ToDate and EmployeeCode=@EmployeeId ";
-                                        int affectedRows = conn.Execute(updateQuery, item);
+                                        conn.Execute(updateQuery, item);
                                     }
 
                                 }
@@ -625,9 +623,9 @@ namespace BLL.TransferData
 
 
                 }
-                if (File.Exists(sqlQuery))
+                if (File.Exists(scriptFilePath))
                 {
-                    File.Delete(sqlQuery);
+                    File.Delete(scriptFilePath);
                 }
             }
             catch (Exception ex)

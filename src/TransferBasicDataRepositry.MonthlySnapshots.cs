@@ -31,12 +31,12 @@ namespace BLL.TransferData
                         // The update sets only these columns. Columns such as MyComment, AddBy and
                         // AddDate keep their destination values for rows that already exist.
                         string sql = $@"Update dbo.{tableName}  set AcTimeIn=@AcTimeIn,AcTimeOut=@AcTimeOut,OriginalTimeIn=@OriginalTimeIn,OriginalTimeOut=@OriginalTimeOut,VacationCode=@VacationCode,ComeLateMinutes=@ComeLateMinutes,OutEarlyMinutes=@OutEarlyMinutes,LenkSerial=@LenkSerial,WorkMinutes=@WorkMinutes,OverMinutes=@OverMinutes,LeaveEarlyMinutes=@LeaveEarlyMinutes,OverApproval=@OverApproval,ShiftCode=@ShiftCode,Department=@Department ,TimeIn1=@TimeIn1,TimeIn2=@TimeIn2,TimeIn3=@TimeIn3,TimeIn4=@TimeIn4,TimeOut1=@TimeOut1,TimeOut2=@TimeOut2,TimeOut3=@TimeOut3,TimeOut4=@TimeOut4 ,ShortMinutes=@ShortMinutes ,DVacationCode=@DVacationCode  where EmployeeCode=@EmployeeCode and Date=@Date";
-                        int rt = db.Execute(sql, s);
+                        db.Execute(sql, s);
                     }
                     else
                     {
                         string sql = $@"INSERT INTO dbo.{tableName}  (MySerial,EmployeeCode,Date,AcTimeIn,AcTimeOut,OriginalTimeIn,OriginalTimeOut,MyComment,AddBy,AddDate,LastChangeBy,ChangeDate,Action,Modified,VacationCode,ComeLateMinutes,OutEarlyMinutes,TimePermissionsMySerialIn,TimePermissionsMySerialOut,DefaultInCode,DefaultOutCode,DefaultVacationCode,LenkSerial,WorkMinutes,DateOut,OverMinutes,LeaveEarlyMinutes,OverApproval,MissionOut,MissionReturn,MissionType,DateIn,ShiftCode,ModifiedIN,ModifiedOut,Department,HR,Mac,OverApprovalComment,TimeIn1,TimeIn2,TimeIn3,TimeIn4,TimeOut1,TimeOut2,TimeOut3,TimeOut4,OverTimeRate,OvertimeSign,Credits,DayoffOverTime,AttendanceMyComment,LateMinutesDeductConfirmed,LateSign,ShortMinutes,ShortMinutesConfirmed,ShortMinutesSign,HolidayOverTime,TimePermissionsMinutes,TimePermissionsComment,DaysDeductLate,DaysDeductShort,DaysDeductMiss,WrongNumber,DateHijri,DVacationCode) VALUES(@MySerial,@EmployeeCode,@Date,@AcTimeIn,@AcTimeOut,@OriginalTimeIn,@OriginalTimeOut,@MyComment,@AddBy,@AddDate,@LastChangeBy,@ChangeDate,@Action,@Modified,@VacationCode,@ComeLateMinutes,@OutEarlyMinutes,@TimePermissionsMySerialIn,@TimePermissionsMySerialOut,@DefaultInCode,@DefaultOutCode,@DefaultVacationCode,@LenkSerial,@WorkMinutes,@DateOut,@OverMinutes,@LeaveEarlyMinutes,@OverApproval,@MissionOut,@MissionReturn,@MissionType,@DateIn,@ShiftCode,@ModifiedIN,@ModifiedOut,@Department,@HR,@Mac,@OverApprovalComment,@TimeIn1,@TimeIn2,@TimeIn3,@TimeIn4,@TimeOut1,@TimeOut2,@TimeOut3,@TimeOut4,@OverTimeRate,@OvertimeSign,@Credits,@DayoffOverTime,@AttendanceMyComment,@LateMinutesDeductConfirmed,@LateSign,@ShortMinutes,@ShortMinutesConfirmed,@ShortMinutesSign,@HolidayOverTime,@TimePermissionsMinutes,@TimePermissionsComment,@DaysDeductLate,@DaysDeductShort,@DaysDeductMiss,@WrongNumber,@DateHijri ,@DVacationCode)";
-                        int rt = db.Execute(sql, s);
+                        db.Execute(sql, s);
                     }
                 }
                 catch (Exception ex)
@@ -65,7 +65,7 @@ namespace BLL.TransferData
                 {
                     // Reading every MySerial only tests that the table exists; the rows themselves
                     // are discarded.
-                    var length = dbModelCon.Query<int>($@"SELECT  MySerial  from {tableName}").ToList();
+                    dbModelCon.Query<int>($@"SELECT  MySerial  from {tableName}").ToList();
 
 
                     return true;
@@ -174,7 +174,6 @@ namespace BLL.TransferData
         public void X_SalaryTransfer(int year, int month, int day, DateTime workdate)
         {
             int strtday = GetDestinationStratDay();
-            DateTime dateStart = workdate;
 
             int newMonth = month;
             int newyear = year;
@@ -201,14 +200,14 @@ namespace BLL.TransferData
                 return;
 
 
-            List<XSalaryDetails> UsersList = new List<XSalaryDetails>();
+            List<XSalaryDetails> salaryDetails = new List<XSalaryDetails>();
             try
             {
 
                 using (IDbConnection dbModelCon = new SqlConnection(SourceConnection))
                 {
                     // The whole source table is loaded into memory before anything is written.
-                    UsersList = dbModelCon.Query<XSalaryDetails>("SELECT * FROM dbo." + SourceTable).ToList();
+                    salaryDetails = dbModelCon.Query<XSalaryDetails>("SELECT * FROM dbo." + SourceTable).ToList();
 
 
                 }
@@ -217,7 +216,7 @@ namespace BLL.TransferData
             {
                 // A missing source table ends the run, but the destination table may already have
                 // been created by the check above. Any other SqlException is logged and leaves
-                // UsersList empty, so the sync below writes nothing. Exceptions that are not
+                // salaryDetails empty, so the sync below writes nothing. Exceptions that are not
                 // SqlException are not caught here.
                 if (SQLEx.Message.Contains("Invalid object name") || SQLEx.Number == 208)
                 {
@@ -232,7 +231,7 @@ namespace BLL.TransferData
             using (IDbConnection dbModelCon = new SqlConnection(DestinationConnection))
             {
 
-                SyncXSalary(UsersList, dbModelCon, SourceTable);
+                SyncXSalary(salaryDetails, dbModelCon, SourceTable);
 
             }
           
@@ -250,7 +249,7 @@ namespace BLL.TransferData
             {
                 using (IDbConnection dbModelCon = new SqlConnection(DestinationConnection))
                 {
-                    var length = dbModelCon.Query<int>($@"SELECT  EmployeeCode  from {tableName}").ToList();
+                    dbModelCon.Query<int>($@"SELECT  EmployeeCode  from {tableName}").ToList();
 
 
                     return true;
@@ -319,12 +318,12 @@ namespace BLL.TransferData
                         // The key columns and SerialAuto are not set, so an existing row keeps its
                         // identity value.
                         string sql = $@"Update dbo.{tableName}  set 	Amount=@Amount,	CurrencyCode=@CurrencyCode,	CurrencyAmount=@CurrencyAmount,	AmountAcc=@AmountAcc,	CurrencyAmountAcc=@CurrencyAmountAcc,	TempChangeValue=@TempChangeValue ,	ArabicAmount=@ArabicAmount,	CalculateNumber=@CalculateNumber ,	EnglishAmount=@EnglishAmount,		SpecialCostCenter=@SpecialCostCenter,	StartDate=@StartDate ,	StartDateHijri=@StartDateHijri,	EndDate=@EndDate,	EndDateHijri=@EndDateHijri ,	RecordAddBy=@RecordAddBy,	RecordAddDate=@RecordAddDate ,	RecordLastChangeBy=@RecordLastChangeBy,	RecordChangeDate=@RecordChangeDate ,	MDT=@MDT   where EmployeeCode=@EmployeeCode and BandCode=@BandCode";
-                        int rt = db.Execute(sql, s);
+                        db.Execute(sql, s);
                     }
                     else
                     {
                         string sql = $@"INSERT INTO dbo.{tableName}  (EmployeeCode,	BandCode,	Amount,	CurrencyCode,	CurrencyAmount,	AmountAcc,	CurrencyAmountAcc,	TempChangeValue ,	ArabicAmount,	CalculateNumber ,	EnglishAmount,		SpecialCostCenter,	StartDate ,	StartDateHijri,	EndDate,	EndDateHijri ,	RecordAddBy,	RecordAddDate ,	RecordLastChangeBy,	RecordChangeDate ,	MDT ) VALUES(@EmployeeCode,	@BandCode,	@Amount,	@CurrencyCode,	@CurrencyAmount,	@AmountAcc,	@CurrencyAmountAcc,	@TempChangeValue ,	@ArabicAmount,	@CalculateNumber ,	@EnglishAmount ,	@SpecialCostCenter,	@StartDate ,	@StartDateHijri,	@EndDate,	@EndDateHijri ,	@RecordAddBy,	@RecordAddDate ,	@RecordLastChangeBy,	@RecordChangeDate ,	@MDT )";
-                        int rt = db.Execute(sql, s);
+                        db.Execute(sql, s);
                     }
                 }
                 catch (Exception ex)
@@ -345,7 +344,6 @@ namespace BLL.TransferData
         public void X_EmployeeTransfer(int year, int month, int day, DateTime workdate)
         {
             int strtday = GetDestinationStratDay();
-            DateTime dateStart = workdate;
 
             int newMonth = month;
             int newyear = year;
@@ -366,14 +364,14 @@ namespace BLL.TransferData
                 return;
 
 
-            List<Employee> UsersList = new List<Employee>();
+            List<Employee> employees = new List<Employee>();
             try
             {
 
                 using (IDbConnection dbModelCon = new SqlConnection(SourceConnection))
                 {
                     // The whole source table is loaded into memory before anything is written.
-                    UsersList = dbModelCon.Query<Employee>("SELECT * FROM dbo." + SourceTable).ToList();
+                    employees = dbModelCon.Query<Employee>("SELECT * FROM dbo." + SourceTable).ToList();
 
 
                 }
@@ -393,7 +391,7 @@ namespace BLL.TransferData
             using (IDbConnection dbModelCon = new SqlConnection(DestinationConnection))
             {
 
-                SyncXEmployee(UsersList, dbModelCon, SourceTable);
+                SyncXEmployee(employees, dbModelCon, SourceTable);
 
             }
 
@@ -413,7 +411,7 @@ namespace BLL.TransferData
             {
                 using (IDbConnection dbModelCon = new SqlConnection(DestinationConnection))
                 {
-                    var length = dbModelCon.Query<int>($@"SELECT  EmployeeCode  from {tableName}").ToList();
+                    dbModelCon.Query<int>($@"SELECT  EmployeeCode  from {tableName}").ToList();
 
 
                     return true;
